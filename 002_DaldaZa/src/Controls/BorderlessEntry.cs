@@ -1,0 +1,17 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+using DaldaZa.Helpers;
+
+namespace DaldaZa.Controls
+{
+    /// <summary>
+    /// Preserve keeps the linker from stripping these members.
+    /// </summary>
+    [Preserve(AllMembers = true)]
+    public class BorderlessEntry : Entry
+    {
+        public BorderlessEntry() : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using DaldaZa.Models;
+
+namespace DaldaZa.ViewModels
+{
+    /// <summary>
+    /// List row type; adds nothing to its base model.
+    /// </summary>
+    public class ColaboradoresItemViewModel : ColaboradoresTodos
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using DaldaZa.Models;
+
+namespace DaldaZa.ViewModels
+{
+    /// <summary>
+    /// List row type; adds nothing to EstadoCuentaAHN.
+    /// </summary>
+    public class DetalleEstadoCuentaAHNItemViewModel : EstadoCuentaAHN
+    {
+    }
+}

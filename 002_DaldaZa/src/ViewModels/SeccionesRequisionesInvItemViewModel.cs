@@ -1,0 +1,14 @@
+using DaldaZa.Data;
+using DaldaZa.Models;
+using DaldaZa.Services;
+using DaldaZa.Views;
+
+namespace DaldaZa.ViewModels
+{
+    /// <summary>
+    /// Adds nothing to SeccionReqInv; used as the item type for binding.
+    /// </summary>
+    public class SeccionesRequisionesInvItemViewModel : SeccionReqInv
+    {
+    }
+}

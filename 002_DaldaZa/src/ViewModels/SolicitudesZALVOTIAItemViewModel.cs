@@ -1,0 +1,10 @@
+namespace DaldaZa.ViewModels
+{
+    /// <summary>
+    /// Empty item type with no members.
+    /// </summary>
+    public class SolicitudesZALVOTIAItemViewModel
+    {
+        
+    }
+}

@@ -1,0 +1,9 @@
+namespace DaldaZa.ViewModels
+{
+    public class kambanViewModel
+    {
+        public kambanViewModel()
+        {
+        }
+    }
+}
