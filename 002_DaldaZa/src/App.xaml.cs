@@ -71,7 +71,8 @@ namespace DaldaZa
             /// </summary>
             private async void LoadParameters()
             {
-                string url = App.Current.Resources["URLBase"].ToString();
+                // The URLBase environment variable, when set, points the app at another server.
+                string url = Environment.GetEnvironmentVariable("URLBase") ?? App.Current.Resources["URLBase"].ToString();
                 // Stores the URLBase resource value as a parameter row before the version check
                 // runs.
                 DataSQLite.Instancia.AddParameters(url, "1");
@@ -95,7 +96,7 @@ namespace DaldaZa
                     + $"&i_manufacturer={manufacturer}"
                     ;
 
-                    var version = await apiService.GetFirs("https://api.example/", "/api", parametro, "T", "T");
+                    var version = await apiService.GetFirs(url, "/api", parametro, "T", "T");
 
                     // A failed check leaves startup unchanged and shows no prompt.
                     if (!(version.IsSuccess))

@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
-using DaldaZa.Helpers;
 
 namespace DaldaZa.Controls
 {

@@ -10,6 +10,10 @@ namespace DaldaZa.Controls
         /// This is a plain property, not a BindableProperty, so XAML can set it but cannot bind it.
         /// </summary>
         public string PlaceHolderText { get; set; }
+
+        public Color BorderColor { get; set; }
+
+        public Color PlaceholderColor { get; set; }
     }
 
 }

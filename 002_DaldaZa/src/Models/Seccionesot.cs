@@ -3,7 +3,7 @@ namespace DaldaZa.Models
     /// <summary>
     /// Section row with the same shape as SeccionReqInv, kept as a separate type.
     /// </summary>
-    public class SeccionesOT
+    public partial class SeccionesOT
     {
         public string CodSeccion { get; set; }
 

@@ -3,20 +3,12 @@ using Syncfusion.XForms.ComboBox;
 using System.Runtime.CompilerServices;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using DaldaZa.Helpers;
 using DaldaZa.Services;
-using DaldaZa.ViewModels.Global.Desktop;
 
 namespace DaldaZa.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class BlotePagoIndividualPage : TabbedPage
     {
-        public BlotePagoIndividualPage()
-        {
-            this.InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the row template for the pay slip lines. The factory runs once per cell, so every
         /// row gets its own views and gesture recognizer rather than sharing one instance.

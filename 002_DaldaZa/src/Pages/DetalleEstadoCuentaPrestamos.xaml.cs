@@ -1,7 +1,6 @@
 using GalaSoft.MvvmLight.Ioc;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using DaldaZa.Helpers;
 
 namespace DaldaZa.Pages
 {

@@ -5,7 +5,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using DaldaZa.Classes;
 using DaldaZa.Data;
-using DaldaZa.Helpers;
 using DaldaZa.Pages;
 using DaldaZa.Services;
 using DaldaZa.View;

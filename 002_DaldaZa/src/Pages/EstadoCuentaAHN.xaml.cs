@@ -6,14 +6,12 @@ using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using Xamarin.Forms.Xaml;
-using DaldaZa.LogicaNegocios;
-using DaldaZa.Modelos;
 using DaldaZa.ViewModels;
 
 namespace DaldaZa.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class EstadoCuentaAHN : TabbedPage
+    public partial class EstadoCuentaAHN : Xamarin.Forms.TabbedPage
     {
 
         /// <summary>

@@ -2,7 +2,6 @@ using Rg.Plugins.Popup.Services;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using DaldaZa.Services.RequiInv;
 using DaldaZa.ViewModels;
 
 namespace DaldaZa.Pages

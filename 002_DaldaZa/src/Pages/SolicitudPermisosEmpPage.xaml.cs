@@ -7,7 +7,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using DaldaZa.Classes;
 using DaldaZa.Data;
-using DaldaZa.Helpers;
 using DaldaZa.Models;
 using DaldaZa.Services;
 using DaldaZa.ViewModels;

@@ -1,4 +1,3 @@
-using DaldaZa.VewModel;
 
 
 using Xamarin.Forms;

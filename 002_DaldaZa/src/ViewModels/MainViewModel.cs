@@ -4,19 +4,9 @@ using GalaSoft.MvvmLight.Ioc;
 using GalaSoft.MvvmLight.Views;
 using System.Collections.ObjectModel;
 using GalaSoft.MvvmLight.Command;
-using DaldaZa.Views.App;
-using DaldaZa.Helpers;
 using DaldaZa.Data;
-using DaldaZa.ViewModels.NewFolder;
 using Newtonsoft.Json;
-using DaldaZa.Views.Zalvotia.Cuentas;
-using DaldaZa.ViewModels.BoletasViewModel.PincipalPage;
-using DaldaZa.Views.HomePageView;
 using DaldaZa.ViewModels.ProfileUsers;
-using DaldaZa.ViewModels.ClinicaViewModels;
-using DaldaZa.Views.Clinica;
-using DaldaZa.ViewModels.RedFibraViewModels;
-using DaldaZa.Views.RedFibra;
 
 using static Xamarin.Forms.Application;
 
@@ -26,7 +16,6 @@ namespace DaldaZa.ViewModels
     using DaldaZa.Data;
     using DaldaZa.ViewModels.Zalvotia.Home;
     using Xamarin.Forms;
-    using DaldaZa.Views.Zalvotia;
 
     /// <summary>
     /// Holds one view model per screen, so each page binds to its slot here. Menu commands replace

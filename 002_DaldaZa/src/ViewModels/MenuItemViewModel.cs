@@ -1,11 +1,9 @@
 using System;
 using System.Windows.Input;
-using DaldaZa.Helpers;
 using DaldaZa.Models;
 using DaldaZa.Services;
 using GalaSoft.MvvmLight.Command;
 using DaldaZa.Data;
-using DaldaZa.ViewModels.NewFolder;
 using Xamarin.Forms;
 
 namespace DaldaZa.ViewModels

@@ -1,11 +1,9 @@
 using System;
 using System.Windows.Input;
-using DaldaZa.Helpers;
 using DaldaZa.Models;
 using DaldaZa.Services;
 using GalaSoft.MvvmLight.Command;
 using DaldaZa.Data;
-using DaldaZa.ViewModels.NewFolder;
 using Xamarin.Forms;
 
 namespace DaldaZa.ViewModels
@@ -48,7 +46,7 @@ namespace DaldaZa.ViewModels
         {
             if (this.Codigo == "Bol01")
             {
-                MainViewModel.GetInstance().BoletaPago = new ViewModels.BoletasViewModel.PincipalPage.BoletaPagoIndividualViewModel();
+                MainViewModel.GetInstance().BoletaPago = new BoletaPagoIndividualViewModel();
                 await this.navigationService.Navigate("BlotePagoIndividualPage");
             }
             if (this.Codigo == "JAM02")

@@ -6,7 +6,6 @@ using DaldaZa.Models;
 
 namespace DaldaZa.ViewModels
 {
-    using DaldaZa.Helpers;
     using DaldaZa.Services;
 
     /// <summary>

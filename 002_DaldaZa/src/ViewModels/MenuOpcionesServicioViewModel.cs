@@ -7,7 +7,6 @@ using System.Linq;
 using DaldaZa.Models;
 using DaldaZa.Data;
 using DaldaZa.Views;
-using DaldaZa.Views.App;
 using DaldaZa.Classes;
 using Xamarin.Forms;
 

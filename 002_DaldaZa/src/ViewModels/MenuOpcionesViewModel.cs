@@ -8,7 +8,6 @@ using System.Linq;
 using DaldaZa.Models;
 using DaldaZa.Data;
 using DaldaZa.Views;
-using DaldaZa.Views.App;
 using DaldaZa.Classes;
 using Xamarin.Forms;
 using System.ComponentModel;

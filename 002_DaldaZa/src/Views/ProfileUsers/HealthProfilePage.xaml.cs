@@ -270,5 +270,50 @@ namespace DaldaZa.Views.ProfileUsers
 
             Content = new ScrollView { Content = mainGrid };
         }
+
+        /// <summary>
+        /// One profile card: its icon, the category and its value.
+        /// </summary>
+        private object LoadDataTemplate()
+        {
+            var image = new Image
+            {
+                HeightRequest = 40,
+                WidthRequest = 40,
+                VerticalOptions = LayoutOptions.Center
+            };
+            image.SetBinding(Image.SourceProperty, "ImagePath");
+
+            var categoryLabel = new Label { FontSize = 12 };
+            categoryLabel.SetBinding(Label.TextProperty, "Category");
+            categoryLabel.SetDynamicResource(Label.TextColorProperty, "Gray-700");
+            categoryLabel.SetDynamicResource(Label.FontFamilyProperty, "Montserrat-Medium");
+
+            var valueLabel = new Label { FontSize = 16 };
+            valueLabel.SetBinding(Label.TextProperty, "CategoryValue");
+            valueLabel.SetDynamicResource(Label.TextColorProperty, "Gray-900");
+            valueLabel.SetDynamicResource(Label.FontFamilyProperty, "Montserrat-SemiBold");
+
+            var texts = new StackLayout { Spacing = 0, VerticalOptions = LayoutOptions.Center };
+            texts.Children.Add(categoryLabel);
+            texts.Children.Add(valueLabel);
+
+            var cardGrid = new Grid { Padding = new Thickness(16, 8), ColumnSpacing = 16 };
+            cardGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+            cardGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
+            cardGrid.Children.Add(image);
+            Grid.SetColumn(texts, 1);
+            cardGrid.Children.Add(texts);
+
+            var card = new SfCardView
+            {
+                CornerRadius = new Thickness(4),
+                BorderWidth = 0,
+                HasShadow = true,
+                Content = cardGrid
+            };
+            card.SetDynamicResource(SfCardView.BackgroundColorProperty, "Gray-White");
+            return card;
+        }
     }
 }
