@@ -76,6 +76,26 @@ namespace DaldaZa.Host
         public override double ScalingFactor => 3;
     }
 
+    /// <summary>
+    /// The app's private storage (Xamarin.Forms keeps its image cache there), in a folder.
+    /// </summary>
+    class HostStorage : IIsolatedStorageFile
+    {
+        readonly string root;
+
+        public HostStorage(string root) => this.root = root;
+
+        string Full(string path) => Path.Combine(root, path);
+
+        public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) =>
+            Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
+    }
+
     class HostSystemResources : ISystemResourcesProvider
     {
         public IResourceDictionary GetSystemResources() => new ResourceDictionary();
@@ -137,7 +157,8 @@ namespace DaldaZa.Host
         // Remote images are not fetched: the machine reaches no such server.
         public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => Task.FromResult<Stream>(null);
 
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+        public IIsolatedStorageFile GetUserStoreForApplication() =>
+            new HostStorage(Path.Combine(Path.GetTempPath(), "DaldaZa.Host.cache"));
 
         public void OpenUriAction(Uri uri) => openUri(uri);
 
@@ -160,6 +181,8 @@ namespace DaldaZa.Host
         /// </summary>
         public static void Install(HostPlatform platform)
         {
+            // Loaded first so that DependencyService finds its resource loader, as on the phone.
+            Assembly.Load("Xamarin.Forms.Xaml");
             Device.PlatformServices = platform;
             Device.Info = new HostDeviceInfo();
             Device.SetIdiom(TargetIdiom.Phone);

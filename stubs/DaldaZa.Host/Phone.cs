@@ -37,6 +37,7 @@ namespace DaldaZa.Host
         readonly MainThread main = new MainThread();
         readonly Queue<object> dialogs = new Queue<object>();
         readonly List<object> shown = new List<object>();
+        readonly HashSet<Label> captions = new HashSet<Label>();
         readonly Dictionary<WebView, string> webAddresses = new Dictionary<WebView, string>();
 
         /// <summary>
@@ -59,6 +60,9 @@ namespace DaldaZa.Host
             current = this;
             main.Thread = Thread.CurrentThread;
             HostPlatform.Install(new HostPlatform(main, uri => output.WriteLine($">> navegador: {uri}")));
+            MessagingCenter.Unsubscribe<Page, AlertArguments>(typeof(Phone), Page.AlertSignalName);
+            MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(typeof(Phone), Page.ActionSheetSignalName);
+            MessagingCenter.Unsubscribe<Page, PromptArguments>(typeof(Phone), Page.PromptSignalName);
             MessagingCenter.Subscribe<Page, AlertArguments>(typeof(Phone), Page.AlertSignalName, (p, a) => current.dialogs.Enqueue(a));
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(typeof(Phone), Page.ActionSheetSignalName, (p, a) => current.dialogs.Enqueue(a));
             MessagingCenter.Subscribe<Page, PromptArguments>(typeof(Phone), Page.PromptSignalName, (p, a) => current.dialogs.Enqueue(a));
@@ -90,11 +94,8 @@ namespace DaldaZa.Host
                     return;
                 }
                 output.WriteLine($"> {line}");
-                OnMainThread(() =>
-                {
-                    Execute(line);
-                    Show();
-                });
+                OnMainThread(() => Execute(line));
+                OnMainThread(Show);
             }
         }
 
@@ -288,6 +289,10 @@ namespace DaldaZa.Host
                 // On the phone an unhandled exception closes the app; here it is shown and the
                 // session goes on.
                 output.WriteLine($"!! {ex.GetType().Name}: {ex.Message}");
+                if (Environment.GetEnvironmentVariable("DALDAZA_TRACE") != null)
+                {
+                    output.WriteLine(ex);
+                }
             }
         }
 
@@ -434,6 +439,7 @@ namespace DaldaZa.Host
         public void Show()
         {
             shown.Clear();
+            captions.Clear();
             var app = Application.Current;
             var modals = app.MainPage.Navigation.ModalStack;
             var page = modals.Count > 0 ? modals[modals.Count - 1] : app.MainPage;
@@ -513,6 +519,10 @@ namespace DaldaZa.Host
             {
                 case Label label:
                     var text = label.FormattedText?.ToString() ?? label.Text;
+                    if (captions.Remove(label))
+                    {
+                        return;
+                    }
                     if (tappable)
                     {
                         Line(label, indent, $"toque: {text}");
@@ -564,9 +574,7 @@ namespace DaldaZa.Host
             }
             if (tappable)
             {
-                var caption = Descendants(view).OfType<Label>().Select(l => l.FormattedText?.ToString() ?? l.Text)
-                    .FirstOrDefault(t => !string.IsNullOrWhiteSpace(t));
-                Line(view, indent, $"toque: {caption ?? (view as Image)?.Source?.ToString() ?? view.GetType().Name}");
+                Line(view, indent, $"toque: {Caption(view) ?? (view as Image)?.Source?.ToString() ?? view.GetType().Name}");
                 indent += "  ";
             }
             switch (view)
@@ -584,6 +592,20 @@ namespace DaldaZa.Host
                     }
                     return;
             }
+        }
+
+        /// <summary>
+        /// The first visible text inside a view, which names it; that label is not shown again.
+        /// </summary>
+        string Caption(Element view)
+        {
+            var label = Descendants(view).OfType<Label>().FirstOrDefault(l => l.IsVisible && !string.IsNullOrWhiteSpace(l.FormattedText?.ToString() ?? l.Text));
+            if (label == null)
+            {
+                return null;
+            }
+            captions.Add(label);
+            return label.FormattedText?.ToString() ?? label.Text;
         }
 
         void ShowPicker(Picker picker, string indent)
@@ -627,7 +649,7 @@ namespace DaldaZa.Host
 
         void ShowRow(ListView list, int group, int index, Cell cell, string indent)
         {
-            Line(new Row(list, group, index, cell), indent, "fila");
+            Line(new Row(list, group, index, cell), indent, $"fila: {(cell is ViewCell viewCell && viewCell.View != null ? Caption(viewCell.View) : (cell as TextCell)?.Text)}");
             ShowCell(cell, indent + "  ");
             foreach (var action in cell.ContextActions)
             {

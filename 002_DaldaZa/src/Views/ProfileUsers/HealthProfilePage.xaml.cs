@@ -38,8 +38,8 @@ namespace DaldaZa.Views.ProfileUsers
 
             BindingContext = viewModel;
 
-            var labelStyle = (Style)Resources["LabelStyle"];
-            var boxViewStyle = (Style)Resources["BoxViewStyle"];
+            var labelStyle = (Style)styles["LabelStyle"];
+            var boxViewStyle = (Style)styles["BoxViewStyle"];
             double lineHeight = Device.RuntimePlatform == Device.Android ? 1.5 : -1;
             bool isPhone = Device.Idiom == TargetIdiom.Phone;
 
