@@ -29,7 +29,7 @@ namespace DaldaZa.Host
         static readonly PropertyInfo platformEnabled =
             typeof(VisualElement).GetProperty("IsPlatformEnabled", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
         static readonly MethodInfo sendTapped =
-            typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic);
+            typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
         static Phone current;
 
         readonly Func<string> readLine;
@@ -38,6 +38,7 @@ namespace DaldaZa.Host
         readonly Queue<object> dialogs = new Queue<object>();
         readonly List<object> shown = new List<object>();
         readonly HashSet<Label> captions = new HashSet<Label>();
+        object asked;
         readonly Dictionary<WebView, string> webAddresses = new Dictionary<WebView, string>();
 
         /// <summary>
@@ -377,26 +378,28 @@ namespace DaldaZa.Host
         /// </summary>
         bool Answer(object dialog)
         {
+            var again = dialog == asked;
+            asked = dialog;
             string[] buttons;
             switch (dialog)
             {
                 case AlertArguments alert:
-                    buttons = alert.Cancel == null ? new[] { alert.Accept } : new[] { alert.Accept, alert.Cancel };
-                    output.WriteLine($"*** {alert.Title}: {alert.Message}");
+                    buttons = new[] { alert.Accept, alert.Cancel }.Where(b => b != null).ToArray();
+                    Print(again, $"*** {alert.Title}: {alert.Message}");
                     break;
                 case ActionSheetArguments sheet:
                     buttons = sheet.Buttons.Concat(new[] { sheet.Destruction, sheet.Cancel }).Where(b => b != null).ToArray();
-                    output.WriteLine($"*** {sheet.Title}");
+                    Print(again, $"*** {sheet.Title}");
                     break;
                 default:
                     var prompt = (PromptArguments)dialog;
-                    output.WriteLine($"*** {prompt.Title}: {prompt.Message} (escriba la respuesta; línea vacía = {prompt.Cancel})");
+                    Print(again, $"*** {prompt.Title}: {prompt.Message} (escriba la respuesta; línea vacía = {prompt.Cancel})");
                     buttons = new string[0];
                     break;
             }
             for (int i = 0; i < buttons.Length; i++)
             {
-                output.WriteLine($"    [{i + 1}] {buttons[i]}");
+                Print(again, $"    [{i + 1}] {buttons[i]}");
             }
             var line = readLine();
             if (line == null)
@@ -405,9 +408,9 @@ namespace DaldaZa.Host
             }
             line = line.Trim();
             output.WriteLine($"> {line}");
-            if (dialog is PromptArguments asked)
+            if (dialog is PromptArguments prompted)
             {
-                asked.SetResult(line.Length == 0 ? null : line);
+                prompted.SetResult(line.Length == 0 ? null : line);
                 return true;
             }
             var choice = Array.FindIndex(buttons, b => string.Equals(b, line, StringComparison.OrdinalIgnoreCase));
@@ -421,13 +424,23 @@ namespace DaldaZa.Host
             }
             if (dialog is AlertArguments answered)
             {
-                answered.SetResult(choice == 0);
+                answered.SetResult(buttons[choice] == answered.Accept);
             }
             else
             {
                 ((ActionSheetArguments)dialog).SetResult(buttons[choice]);
             }
             return true;
+        }
+        /// <summary>
+        /// A dialog still waiting for its answer is printed once.
+        /// </summary>
+        void Print(bool again, string text)
+        {
+            if (!again)
+            {
+                output.WriteLine(text);
+            }
         }
         #endregion
 

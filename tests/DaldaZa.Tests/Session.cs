@@ -45,9 +45,12 @@ namespace DaldaZa.Tests
         /// <summary>Closes the app and starts it again on the same database.</summary>
         public string Restart()
         {
+            var start = output.GetStringBuilder().Length;
             Phone = new Phone(() => input.Count > 0 ? input.Dequeue() : null, output);
             Phone.Start(new Config(Folder));
-            return Send();
+            Send();
+            Output = output.ToString().Substring(start);
+            return Output;
         }
 
         public string Send(params string[] lines)
