@@ -1,8 +1,10 @@
-using System;
-using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
+using Plugin.Connectivity;
+using DaldaZa.Classes;
+using DaldaZa.Data;
 using DaldaZa.Services;
 
 namespace DaldaZa.ViewModels
@@ -91,8 +93,60 @@ namespace DaldaZa.ViewModels
         {
             get { return new RelayCommand(EnviarSolicitud); }
         }
-        private void EnviarSolicitud()
+        /// <summary>
+        /// Checks brand and model, then posts the request (operation "MOB") and goes back when it is
+        /// saved; every exit path resets IsRunning.
+        /// </summary>
+        private async void EnviarSolicitud()
         {
+            IsRunning = true;
+
+            if (!CrossConnectivity.Current.IsConnected)
+            {
+                await dialogService.ShowMessage("Error", "Check you internet connection.");
+                IsRunning = false;
+                return;
+            }
+            var mainUser = DataSQLite.Instancia.GetAllUser().FirstOrDefault();
+            var mainParam = DataSQLite.Instancia.GetAllParam().FirstOrDefault();
+
+            if (string.IsNullOrEmpty(TxtMarca))
+            {
+                await dialogService.ShowMessage("Error", "Debe ingresar la marca del dispositivo.");
+                IsRunning = false;
+                return;
+            }
+            if (string.IsNullOrEmpty(TxtModelo))
+            {
+                await dialogService.ShowMessage("Error", "Debe ingresar el modelo del dispositivo.");
+                IsRunning = false;
+                return;
+            }
+
+            var solicitud = new ServiciosRed
+            {
+                i_operacion = "MOB",
+                i_marcaTel = TxtMarca,
+                i_modelo = TxtModelo,
+                i_Desripcion = TxtComentarios,
+                Codigo = mainUser.CodigoEmpleado.ToString(),
+                username = mainUser.UserName
+            };
+
+            var cadena = "/SolicitudesServicio/PostSP_SolicitudServiciosRed";
+
+            var response = await apiService.PostSinList(mainParam.URLBase, "/api", cadena, mainUser.TokenType, mainUser.AccessToken, solicitud);
+
+            if (!response.IsSuccess)
+            {
+                await dialogService.ShowMessage("Notificación", "Error al guardar el registro.");
+                IsRunning = false;
+                return;
+            }
+
+            await dialogService.ShowMessage("Notificación", "El personal encargado ha recibido su solicitud, pronto se le atenderá ");
+            IsRunning = false;
+            await navigationService.Back();
         }
         #endregion
     }

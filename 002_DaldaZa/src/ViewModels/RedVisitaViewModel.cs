@@ -1,8 +1,11 @@
 using System;
-using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
+using Plugin.Connectivity;
+using DaldaZa.Classes;
+using DaldaZa.Data;
 using DaldaZa.Services;
 
 namespace DaldaZa.ViewModels
@@ -62,6 +65,9 @@ namespace DaldaZa.ViewModels
                 }
             }
         }
+        /// <summary>
+        /// Index of the picker "1".."3", so the number of devices is CantidadDisp + 1.
+        /// </summary>
         private int _cantidadDisp;
         public int CantidadDisp
         {
@@ -117,8 +123,56 @@ namespace DaldaZa.ViewModels
         {
             get { return new RelayCommand(EnviarSolicitud); }
         }
-        private void EnviarSolicitud()
+        /// <summary>
+        /// Checks the visitor's name, then posts the request (operation "VIS") and goes back when it
+        /// is saved; every exit path resets IsRunning.
+        /// </summary>
+        private async void EnviarSolicitud()
         {
+            IsRunning = true;
+
+            if (!CrossConnectivity.Current.IsConnected)
+            {
+                await dialogService.ShowMessage("Error", "Check you internet connection.");
+                IsRunning = false;
+                return;
+            }
+            var mainUser = DataSQLite.Instancia.GetAllUser().FirstOrDefault();
+            var mainParam = DataSQLite.Instancia.GetAllParam().FirstOrDefault();
+
+            if (string.IsNullOrEmpty(TxtNombre))
+            {
+                await dialogService.ShowMessage("Error", "Debe ingresar el nombre de la persona.");
+                IsRunning = false;
+                return;
+            }
+
+            var solicitud = new ServiciosRed
+            {
+                i_operacion = "VIS",
+                i_nombrePersona = TxtNombre,
+                i_feha = FechaOcupa.ToString("yyyy/MM/dd"),
+                i_hora = HoraOcupa,
+                i_cantidadDispositivos = CantidadDisp + 1,
+                i_Desripcion = TxtComentarios,
+                Codigo = mainUser.CodigoEmpleado.ToString(),
+                username = mainUser.UserName
+            };
+
+            var cadena = "/SolicitudesServicio/PostSP_SolicitudServiciosRed";
+
+            var response = await apiService.PostSinList(mainParam.URLBase, "/api", cadena, mainUser.TokenType, mainUser.AccessToken, solicitud);
+
+            if (!response.IsSuccess)
+            {
+                await dialogService.ShowMessage("Notificación", "Error al guardar el registro.");
+                IsRunning = false;
+                return;
+            }
+
+            await dialogService.ShowMessage("Notificación", "El personal encargado ha recibido su solicitud, pronto se le atenderá ");
+            IsRunning = false;
+            await navigationService.Back();
         }
         #endregion
     }
