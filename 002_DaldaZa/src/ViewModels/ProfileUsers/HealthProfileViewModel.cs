@@ -1,8 +1,10 @@
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using System.Windows.Input;
-using GalaSoft.MvvmLight.Command;
+using System.Linq;
+using Plugin.Connectivity;
+using DaldaZa.Classes;
+using DaldaZa.Data;
 using DaldaZa.Services;
 using DaldaZa.Models;
 
@@ -16,7 +18,6 @@ namespace DaldaZa.ViewModels.ProfileUsers
         #region Services
         private ApiService apiService;
         private DialogService dialogService;
-        private NavigationService navigationService;
         #endregion
 
         #region Events
@@ -135,11 +136,59 @@ namespace DaldaZa.ViewModels.ProfileUsers
         {
             this.apiService = new ApiService();
             this.dialogService = new DialogService();
-            this.navigationService = new NavigationService();
+            this.cardItemsProfile = new ObservableCollection<HealthProfile>();
+            LoadPerfil();
         }
         #endregion
 
-        #region Commands
+        #region Metodos
+        /// <summary>
+        /// Datos del empleado (Getsp_InfoEmpleadoApp) y sus vacaciones pendientes a hoy
+        /// (API_RRHH_rpe_vacaciones_acumuladas_web).
+        /// </summary>
+        private async void LoadPerfil()
+        {
+            if (!CrossConnectivity.Current.IsConnected)
+            {
+                await dialogService.ShowMessage("Error", "Revisa tú conexión a Internet.");
+                return;
+            }
+
+            var user = DataSQLite.Instancia.GetAllUser().FirstOrDefault();
+            var param = DataSQLite.Instancia.GetAllParam().FirstOrDefault();
+
+            var controller = $"/EmpleadosC/BoletadePagoIndividual/Getsp_InfoEmpleadoApp?codigoEmpleado={user.CodigoEmpleado}";
+            Response response = await apiService.GetSinList<InfoEmpleado>(param.URLBase, "/api", controller, user.TokenType, user.AccessToken);
+            if (!response.IsSuccess)
+            {
+                await dialogService.ShowMessage("Error", response.Message);
+                return;
+            }
+            var info = (InfoEmpleado)response.Result;
+
+            ProfileImage = string.IsNullOrEmpty(info.FotoEmp) ? null : new Uri(info.FotoEmp);
+            ProfileName = info.Nombres;
+            State = info.Puesto;
+            Country = info.Unidad;
+            Age = info.Código.ToString();
+            Antiguedad = string.Format("{0:0} años", info.Antiguedad);
+
+            cardItemsProfile.Clear();
+            cardItemsProfile.Add(new HealthProfile { Category = "Correo Selbenia", CategoryValue = info.EmailEap, ImagePath = "ic_email.png" });
+            cardItemsProfile.Add(new HealthProfile { Category = "Extensión", CategoryValue = info.ExtencionEmp, ImagePath = "ic_user.png" });
+            cardItemsProfile.Add(new HealthProfile { Category = "Celular", CategoryValue = info.CelularEmp, ImagePath = "ic_user.png" });
+            cardItemsProfile.Add(new HealthProfile { Category = "Fecha de Ingreso", CategoryValue = string.Format("{0:dd/MM/yyyy}", info.Fecha_Inicio), ImagePath = "calendar.png" });
+
+            string fecha = DateTime.Today.ToString("yyyy/MM/dd");
+            var url = $"/EmpleadosC/RRHH/API_RRHH_rpe_vacaciones_acumuladas_web?codigoEmpleado={user.CodigoEmpleado}&fecha={fecha}";
+            Response responseVac = await apiService.GetSinList<Vacaciones>(param.URLBase, "/api", url, user.TokenType, user.AccessToken);
+            if (!responseVac.IsSuccess)
+            {
+                await dialogService.ShowMessage("Error", responseVac.Message);
+                return;
+            }
+            Pendientes = string.Format("{0:F}", ((Vacaciones)responseVac.Result).Pendientes);
+        }
         #endregion
     }
 }
