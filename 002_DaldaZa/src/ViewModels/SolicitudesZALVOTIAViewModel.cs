@@ -1,209 +1,240 @@
-using System;
-using System.Collections.ObjectModel;
-using System.ComponentModel;
-using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
+using Plugin.Connectivity;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Input;
+using DaldaZa.Classes;
+using DaldaZa.Data;
+using DaldaZa.Models;
 using DaldaZa.Services;
 
 namespace DaldaZa.ViewModels
 {
     /// <summary>
-    /// Requests to the cooperative: change of the contribution percentage and withdrawal.
+    /// Requests to ZALVOTIA: change of the contribution percentage (CAM) and withdrawal (RET).
     /// </summary>
     public class SolicitudesZALVOTIAViewModel : INotifyPropertyChanged
     {
-        #region Services
+        #region Atributos
         private ApiService apiService;
         private DialogService dialogService;
         private NavigationService navigationService;
+        private string aportacionActualV;
+        private bool isIndicator;
+        private bool isVisible;
+        private bool isIndicator2;
+        private bool isVisible2;
         #endregion
 
-        #region Events
+        #region Eventos
         public event PropertyChangedEventHandler PropertyChanged;
         #endregion
 
-        #region Properties
-        private Xamarin.Forms.Color _alertColor;
-        public Xamarin.Forms.Color AlertColor
-        {
-            get { return _alertColor; }
-            set
-            {
-                if (!Equals(_alertColor, value))
-                {
-                    _alertColor = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(AlertColor)));
-                }
-            }
-        }
-        private string _aportacionActualV;
+        #region Propiedades
+        public string PorcentajeAportacion { get; set; }
+        public string Observacion { get; set; }
+        /// <summary>
+        /// Quincena and Mes hold zero-based picker indexes; -1 means nothing is chosen yet.
+        /// </summary>
+        public int Quincena { get; set; }
+        public int Mes { get; set; }
+        public string anio { get; set; }
+        public string ObservacionRetiro { get; set; }
+
         public string AportacionActualV
         {
-            get { return _aportacionActualV; }
+            get { return aportacionActualV; }
             set
             {
-                if (!Equals(_aportacionActualV, value))
+                if (aportacionActualV != value)
                 {
-                    _aportacionActualV = value;
+                    aportacionActualV = value;
                     PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(AportacionActualV)));
                 }
             }
         }
-        private string _porcentajeAportacion;
-        public string PorcentajeAportacion
-        {
-            get { return _porcentajeAportacion; }
-            set
-            {
-                if (!Equals(_porcentajeAportacion, value))
-                {
-                    _porcentajeAportacion = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(PorcentajeAportacion)));
-                }
-            }
-        }
-        private string _observacion;
-        public string Observacion
-        {
-            get { return _observacion; }
-            set
-            {
-                if (!Equals(_observacion, value))
-                {
-                    _observacion = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Observacion)));
-                }
-            }
-        }
-        private int _quincena;
-        public int Quincena
-        {
-            get { return _quincena; }
-            set
-            {
-                if (!Equals(_quincena, value))
-                {
-                    _quincena = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Quincena)));
-                }
-            }
-        }
-        private int _mes;
-        public int Mes
-        {
-            get { return _mes; }
-            set
-            {
-                if (!Equals(_mes, value))
-                {
-                    _mes = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Mes)));
-                }
-            }
-        }
-        private string _anioSel;
-        public string anio
-        {
-            get { return _anioSel; }
-            set
-            {
-                if (!Equals(_anioSel, value))
-                {
-                    _anioSel = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(anio)));
-                }
-            }
-        }
-        private bool _isIndicator;
         public bool IsIndicator
         {
-            get { return _isIndicator; }
+            get { return isIndicator; }
             set
             {
-                if (!Equals(_isIndicator, value))
+                if (isIndicator != value)
                 {
-                    _isIndicator = value;
+                    isIndicator = value;
                     PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsIndicator)));
                 }
             }
         }
-        private bool _isVisible;
         public bool IsVisible
         {
-            get { return _isVisible; }
+            get { return isVisible; }
             set
             {
-                if (!Equals(_isVisible, value))
+                if (isVisible != value)
                 {
-                    _isVisible = value;
+                    isVisible = value;
                     PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsVisible)));
                 }
             }
         }
-        private string _observacionRetiro;
-        public string ObservacionRetiro
-        {
-            get { return _observacionRetiro; }
-            set
-            {
-                if (!Equals(_observacionRetiro, value))
-                {
-                    _observacionRetiro = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(ObservacionRetiro)));
-                }
-            }
-        }
-        private bool _isIndicator2;
         public bool IsIndicator2
         {
-            get { return _isIndicator2; }
+            get { return isIndicator2; }
             set
             {
-                if (!Equals(_isIndicator2, value))
+                if (isIndicator2 != value)
                 {
-                    _isIndicator2 = value;
+                    isIndicator2 = value;
                     PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsIndicator2)));
                 }
             }
         }
-        private bool _isVisible2;
         public bool IsVisible2
         {
-            get { return _isVisible2; }
+            get { return isVisible2; }
             set
             {
-                if (!Equals(_isVisible2, value))
+                if (isVisible2 != value)
                 {
-                    _isVisible2 = value;
+                    isVisible2 = value;
                     PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsVisible2)));
                 }
             }
         }
         #endregion
 
-        #region Constructors
+        #region Constructores
         public SolicitudesZALVOTIAViewModel()
         {
-            this.apiService = new ApiService();
-            this.dialogService = new DialogService();
-            this.navigationService = new NavigationService();
+            apiService = new ApiService();
+            dialogService = new DialogService();
+            navigationService = new NavigationService();
+            Quincena = -1;
+            Mes = -1;
+            LoadAportacion();
         }
         #endregion
 
-        #region Commands
+        #region Metodos
+        /// <summary>
+        /// Shows the current percentage; the buttons are enabled only for a member (Existe "S").
+        /// </summary>
+        private async void LoadAportacion()
+        {
+            if (!CrossConnectivity.Current.IsConnected)
+            {
+                await dialogService.ShowMessage("Error", "Revisa tú conexión a Internet.");
+                return;
+            }
+            User user = DataSQLite.Instancia.GetAllUser().FirstOrDefault();
+            Parameter param = DataSQLite.Instancia.GetAllParam().FirstOrDefault();
+
+            string controlador = $"/EmpleadosC/ZALVOTIA/Get_SP_InfoAportacion?i_codigoEmpleado={user.CodigoEmpleado}";
+            Response response = await apiService.GetSinList<infoAportacion>(param.URLBase, "/api", controlador, user.TokenType, user.AccessToken);
+            if (!response.IsSuccess)
+            {
+                await dialogService.ShowMessage("Error", response.Message);
+                return;
+            }
+
+            infoAportacion info = (infoAportacion)response.Result;
+            if (info == null || info.Existe != "S")
+            {
+                await dialogService.ShowMessage("Notificación", "No se encuentra afiliado a ZALVOTIA.");
+                return;
+            }
+            AportacionActualV = $"Aportación actual: {info.Porcentaje_Deduc_Planilla}%";
+            IsVisible = true;
+            IsVisible2 = true;
+        }
+
+        /// <summary>
+        /// Posts the request; on success confirms it and returns to the menu.
+        /// </summary>
+        private async void EnviarSolicitud(SolicitudesZALVOTIA solicitud)
+        {
+            if (!CrossConnectivity.Current.IsConnected)
+            {
+                await dialogService.ShowMessage("Error", "Revisa tú conexión a Internet.");
+                return;
+            }
+            User user = DataSQLite.Instancia.GetAllUser().FirstOrDefault();
+            Parameter param = DataSQLite.Instancia.GetAllParam().FirstOrDefault();
+            solicitud.i_codigoEmpleado = user.CodigoEmpleado.ToString();
+            solicitud.i_usuario = user.UserName;
+
+            bool cambio = solicitud.i_operaion == "CAM";
+            IsVisible = IsVisible2 = false;
+            IsIndicator = cambio;
+            IsIndicator2 = !cambio;
+
+            Response response = await apiService.PostSinList<SolicitudesZALVOTIA>(param.URLBase, "/api",
+                "/EmpleadosC/ZALVOTIA/PostSP_SolicitudesZALVOTIA", user.TokenType, user.AccessToken, solicitud);
+
+            IsIndicator = IsIndicator2 = false;
+            IsVisible = IsVisible2 = true;
+            if (!response.IsSuccess)
+            {
+                await dialogService.ShowMessage("Error", response.Message);
+                return;
+            }
+            await dialogService.ShowMessage("Notificación", "La solicitud se envió correctamente.");
+            await navigationService.Back();
+        }
+        #endregion
+
+        #region Comandos
         public ICommand SolicitudCambioCommand
         {
             get { return new RelayCommand(SolicitudCambio); }
         }
+
+        private async void SolicitudCambio()
+        {
+            decimal porcentaje;
+            if (string.IsNullOrEmpty(PorcentajeAportacion))
+            {
+                await dialogService.ShowMessage("Advertencia", "Debe ingresar el porcentaje de aportación.");
+                return;
+            }
+            if (!decimal.TryParse(PorcentajeAportacion, out porcentaje) || porcentaje <= 0)
+            {
+                await dialogService.ShowMessage("Advertencia", "El porcentaje debe ser un número mayor a 0.");
+                return;
+            }
+            if (Quincena < 0 || Mes < 0 || string.IsNullOrEmpty(anio))
+            {
+                await dialogService.ShowMessage("Advertencia", "Debe seleccionar la quincena, el mes y el año.");
+                return;
+            }
+            EnviarSolicitud(new SolicitudesZALVOTIA
+            {
+                i_operaion = "CAM",
+                i_NuevaAportacion = porcentaje,
+                i_observacion = Observacion,
+                i_quincena = Quincena + 1,
+                i_mes = Mes + 1,
+                i_anio = int.Parse(anio),
+            });
+        }
+
         public ICommand SolicitudRetiroCommand
         {
             get { return new RelayCommand(SolicitudRetiro); }
         }
-        private void SolicitudCambio()
+
+        private async void SolicitudRetiro()
         {
-        }
-        private void SolicitudRetiro()
-        {
+            if (string.IsNullOrEmpty(ObservacionRetiro))
+            {
+                await dialogService.ShowMessage("Advertencia", "Debe ingresar una observación para el retiro.");
+                return;
+            }
+            EnviarSolicitud(new SolicitudesZALVOTIA
+            {
+                i_operaion = "RET",
+                i_observacion = ObservacionRetiro,
+            });
         }
         #endregion
     }
