@@ -103,7 +103,7 @@ namespace DaldaZa.Pages
             // InvalidCastException.
             ReloadVacacionesDetalle((List<DetalleVacaciones>)response.Result);
 
-            if (mainViewModel.Solicitud?.estado == "I")
+            if (mainViewModel.SolicitudPermisoEmp?.estado == "I")
             {
                 calendar.SelectedRange = black_dates;
 

@@ -1,25 +1,41 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
+using Plugin.Connectivity;
+using DaldaZa.Classes;
+using DaldaZa.Data;
+using DaldaZa.Models;
 using DaldaZa.Services;
 
 namespace DaldaZa.ViewModels
 {
     /// <summary>
-    /// Booking of a clinic appointment: the free hours of the chosen date and the active appointment.
+    /// Booking of a clinic appointment: the free hours of the chosen date and the active appointment,
+    /// which can be cancelled.
     /// </summary>
     public class NewCitaMedicaEmpleadoViewModel : INotifyPropertyChanged
     {
         #region Services
         private ApiService apiService;
         private DialogService dialogService;
-        private NavigationService navigationService;
+        #endregion
+
+        #region Attributes
+        private CitaActiva citaActiva;
         #endregion
 
         #region Events
         public event PropertyChangedEventHandler PropertyChanged;
+
+        protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
         #endregion
 
         #region Properties
@@ -32,7 +48,7 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_isIndicator, value))
                 {
                     _isIndicator = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsIndicator)));
+                    OnPropertyChanged();
                 }
             }
         }
@@ -45,11 +61,14 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_isVisible, value))
                 {
                     _isVisible = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsVisible)));
+                    OnPropertyChanged();
                 }
             }
         }
         private DateTime _fechaReservarCita;
+        /// <summary>
+        /// Set by the page's date picker; each new date loads its free hours.
+        /// </summary>
         public DateTime FechaReservarCita
         {
             get { return _fechaReservarCita; }
@@ -58,23 +77,13 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_fechaReservarCita, value))
                 {
                     _fechaReservarCita = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(FechaReservarCita)));
+                    OnPropertyChanged();
+                    LoadHorasDisponibles();
                 }
             }
         }
-        private ObservableCollection<NewCitaMedicaEmpleadoItemViewModel> _nUEVACITA;
-        public ObservableCollection<NewCitaMedicaEmpleadoItemViewModel> NUEVACITA
-        {
-            get { return _nUEVACITA; }
-            set
-            {
-                if (!Equals(_nUEVACITA, value))
-                {
-                    _nUEVACITA = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(NUEVACITA)));
-                }
-            }
-        }
+        public ObservableCollection<NewCitaMedicaEmpleadoItemViewModel> NUEVACITA { get; set; }
+
         private NewCitaMedicaEmpleadoItemViewModel _selectedJob;
         public NewCitaMedicaEmpleadoItemViewModel SelectedJob
         {
@@ -84,7 +93,7 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_selectedJob, value))
                 {
                     _selectedJob = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(SelectedJob)));
+                    OnPropertyChanged();
                 }
             }
         }
@@ -97,7 +106,7 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_isEnabled, value))
                 {
                     _isEnabled = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsEnabled)));
+                    OnPropertyChanged();
                 }
             }
         }
@@ -110,7 +119,7 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_citaAlerta, value))
                 {
                     _citaAlerta = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(CitaAlerta)));
+                    OnPropertyChanged();
                 }
             }
         }
@@ -123,7 +132,7 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_isVisibleCita, value))
                 {
                     _isVisibleCita = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsVisibleCita)));
+                    OnPropertyChanged();
                 }
             }
         }
@@ -134,7 +143,69 @@ namespace DaldaZa.ViewModels
         {
             this.apiService = new ApiService();
             this.dialogService = new DialogService();
-            this.navigationService = new NavigationService();
+            NUEVACITA = new ObservableCollection<NewCitaMedicaEmpleadoItemViewModel>();
+            LoadCitaActiva();
+        }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// The employee's active appointment: while there is one it is shown with its cancel button
+        /// and no other can be booked.
+        /// </summary>
+        private async void LoadCitaActiva()
+        {
+            if (!CrossConnectivity.Current.IsConnected)
+            {
+                await dialogService.ShowMessage("Error", "Revisa tú conexión a Internet.");
+                return;
+            }
+            IsIndicator = true;
+            var user = DataSQLite.Instancia.GetAllUser().FirstOrDefault();
+            var parameter = DataSQLite.Instancia.GetAllParam().FirstOrDefault();
+
+            var response = await apiService.GetSinList<CitaActiva>(parameter.URLBase, "/api",
+                $"/Clinica_Empleado/GetCitaActiva_Empleado?id={user.CodigoEmpleado}", user.TokenType, user.AccessToken);
+            IsIndicator = false;
+            if (!response.IsSuccess)
+            {
+                await dialogService.ShowMessage("Error", response.Message);
+                return;
+            }
+            citaActiva = (CitaActiva)response.Result;
+            IsVisibleCita = citaActiva != null;
+            CitaAlerta = citaActiva != null ? "Usted tiene una cita médica programada." : "";
+            IsEnabled = citaActiva == null;
+            IsVisible = true;
+        }
+
+        private async void LoadHorasDisponibles()
+        {
+            if (!CrossConnectivity.Current.IsConnected)
+            {
+                await dialogService.ShowMessage("Error", "Revisa tú conexión a Internet.");
+                return;
+            }
+            var user = DataSQLite.Instancia.GetAllUser().FirstOrDefault();
+            var parameter = DataSQLite.Instancia.GetAllParam().FirstOrDefault();
+
+            var response = await apiService.Get<HorasDisponibles>(parameter.URLBase, "/api",
+                $"/Clinica_Empleado/GetHorasDisponibles_Empleado?fecha={FechaReservarCita:yyyy-MM-dd}", user.TokenType, user.AccessToken);
+            if (!response.IsSuccess)
+            {
+                await dialogService.ShowMessage("Error", response.Message);
+                return;
+            }
+            SelectedJob = null;
+            NUEVACITA.Clear();
+            foreach (var hora in (List<HorasDisponibles>)response.Result)
+            {
+                NUEVACITA.Add(new NewCitaMedicaEmpleadoItemViewModel
+                {
+                    UniqueID = hora.UniqueID,
+                    FechaInicio = hora.FechaInicio,
+                });
+            }
         }
         #endregion
 
@@ -147,11 +218,61 @@ namespace DaldaZa.ViewModels
         {
             get { return new RelayCommand(CancelarCita); }
         }
-        private void GuardarCita()
+
+        private async void GuardarCita()
         {
+            if (SelectedJob == null)
+            {
+                await dialogService.ShowMessage("Advertencia", "Seleccione la hora de la cita.");
+                return;
+            }
+            var user = DataSQLite.Instancia.GetAllUser().FirstOrDefault();
+            var parameter = DataSQLite.Instancia.GetAllParam().FirstOrDefault();
+            var cita = new NewCita
+            {
+                inicio = SelectedJob.FechaInicio,
+                programada = true,
+                userID = user.CodigoEmpleado,
+                usuario = user.UserName,
+            };
+
+            IsIndicator = true;
+            var response = await apiService.PostSinList(parameter.URLBase, "/api",
+                "/Clinica_Empleado/PostNuevaCita_Empleado", user.TokenType, user.AccessToken, cita);
+            IsIndicator = false;
+            if (!response.IsSuccess)
+            {
+                await dialogService.ShowMessage("Error", response.Message);
+                return;
+            }
+            await dialogService.ShowMessage("Notificación", "Cita registrada con éxito.");
+            LoadCitaActiva();
+            LoadHorasDisponibles();
         }
-        private void CancelarCita()
+
+        private async void CancelarCita()
         {
+            var user = DataSQLite.Instancia.GetAllUser().FirstOrDefault();
+            var parameter = DataSQLite.Instancia.GetAllParam().FirstOrDefault();
+            var cancelar = new CancelarCita
+            {
+                uniqueID = citaActiva.Cita,
+                userID = user.CodigoEmpleado,
+                usuarioModificador = user.UserName,
+            };
+
+            IsIndicator = true;
+            var response = await apiService.PostSinList(parameter.URLBase, "/api",
+                "/Clinica_Empleado/PostCancelarCita_Empleado", user.TokenType, user.AccessToken, cancelar);
+            IsIndicator = false;
+            if (!response.IsSuccess)
+            {
+                await dialogService.ShowMessage("Error", response.Message);
+                return;
+            }
+            await dialogService.ShowMessage("Notificación", "Cita cancelada con éxito.");
+            LoadCitaActiva();
+            LoadHorasDisponibles();
         }
         #endregion
     }

@@ -1,63 +1,28 @@
 using System;
 using System.Collections.ObjectModel;
-using System.ComponentModel;
-using System.Windows.Input;
-using GalaSoft.MvvmLight.Command;
-using DaldaZa.Services;
-using Syncfusion.SfCalendar.XForms;
+using System.Linq;
+using DaldaZa.Classes;
 
 namespace DaldaZa.ViewModels
 {
     /// <summary>
-    /// Permit request, new ("add") or edited ("mod").
+    /// Permit request, new ("add") or edited ("mod"): the vacation request's dates plus the type of
+    /// permit, and for a family bereavement the place and the relationship.
     /// </summary>
-    public class SolicitudPermisoEmpViewModel : INotifyPropertyChanged
+    public class SolicitudPermisoEmpViewModel : SolicitudViewModel
     {
-        #region Services
-        private ApiService apiService;
-        private DialogService dialogService;
-        private NavigationService navigationService;
-        #endregion
-
         #region Attributes
-        public string modo;
-        public int idPermiso;
-        public DateTime? fechaInicial;
-        public DateTime? fechaFinal;
-        public string estado;
-        #endregion
-
-        #region Events
-        public event PropertyChangedEventHandler PropertyChanged;
+        /// <summary>
+        /// The permit type that asks for the place and the relationship.
+        /// </summary>
+        const short DueloFamiliar = 2;
         #endregion
 
         #region Properties
-        private int _oPCION;
-        public int OPCION
-        {
-            get { return _oPCION; }
-            set
-            {
-                if (!Equals(_oPCION, value))
-                {
-                    _oPCION = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(OPCION)));
-                }
-            }
-        }
-        private ObservableCollection<TipoPermisoItemViewModel> _opcionesPermiso;
-        public ObservableCollection<TipoPermisoItemViewModel> OpcionesPermiso
-        {
-            get { return _opcionesPermiso; }
-            set
-            {
-                if (!Equals(_opcionesPermiso, value))
-                {
-                    _opcionesPermiso = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(OpcionesPermiso)));
-                }
-            }
-        }
+        public ObservableCollection<TipoPermisoItemViewModel> OpcionesPermiso { get; set; }
+
+        public ObservableCollection<TipoPermisoItemViewModel> OpcionesPermisoParentesco { get; set; }
+
         private TipoPermisoItemViewModel _selectedOpcTiPermiso;
         public TipoPermisoItemViewModel SelectedOpcTiPermiso
         {
@@ -67,7 +32,8 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_selectedOpcTiPermiso, value))
                 {
                     _selectedOpcTiPermiso = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(SelectedOpcTiPermiso)));
+                    OnPropertyChanged();
+                    IsVisibleDueloFam = value?.QuestionOptionValue == DueloFamiliar;
                 }
             }
         }
@@ -80,11 +46,14 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_isVisibleDueloFam, value))
                 {
                     _isVisibleDueloFam = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsVisibleDueloFam)));
+                    OnPropertyChanged();
                 }
             }
         }
         private int _ubicacion;
+        /// <summary>
+        /// 0 "Dentro de Selbenia", 1 "Fuera de Selbenia".
+        /// </summary>
         public int Ubicacion
         {
             get { return _ubicacion; }
@@ -93,20 +62,7 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_ubicacion, value))
                 {
                     _ubicacion = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Ubicacion)));
-                }
-            }
-        }
-        private ObservableCollection<TipoPermisoItemViewModel> _opcionesPermisoParentesco;
-        public ObservableCollection<TipoPermisoItemViewModel> OpcionesPermisoParentesco
-        {
-            get { return _opcionesPermisoParentesco; }
-            set
-            {
-                if (!Equals(_opcionesPermisoParentesco, value))
-                {
-                    _opcionesPermisoParentesco = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(OpcionesPermisoParentesco)));
+                    OnPropertyChanged();
                 }
             }
         }
@@ -119,163 +75,7 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_selectedOpcTiPermisoParentesco, value))
                 {
                     _selectedOpcTiPermisoParentesco = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(SelectedOpcTiPermisoParentesco)));
-                }
-            }
-        }
-        private bool _isVisible;
-        public bool IsVisible
-        {
-            get { return _isVisible; }
-            set
-            {
-                if (!Equals(_isVisible, value))
-                {
-                    _isVisible = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsVisible)));
-                }
-            }
-        }
-        private SelectionRange _selectedRange;
-        public SelectionRange SelectedRange
-        {
-            get { return _selectedRange; }
-            set
-            {
-                if (!Equals(_selectedRange, value))
-                {
-                    _selectedRange = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(SelectedRange)));
-                }
-            }
-        }
-        private bool _isVisible2;
-        public bool IsVisible2
-        {
-            get { return _isVisible2; }
-            set
-            {
-                if (!Equals(_isVisible2, value))
-                {
-                    _isVisible2 = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsVisible2)));
-                }
-            }
-        }
-        private DateTime _fechaSalida;
-        public DateTime FechaSalida
-        {
-            get { return _fechaSalida; }
-            set
-            {
-                if (!Equals(_fechaSalida, value))
-                {
-                    _fechaSalida = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(FechaSalida)));
-                }
-            }
-        }
-        private TimeSpan _horaSalida;
-        public TimeSpan HoraSalida
-        {
-            get { return _horaSalida; }
-            set
-            {
-                if (!Equals(_horaSalida, value))
-                {
-                    _horaSalida = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(HoraSalida)));
-                }
-            }
-        }
-        private DateTime _fechaRegreso;
-        public DateTime FechaRegreso
-        {
-            get { return _fechaRegreso; }
-            set
-            {
-                if (!Equals(_fechaRegreso, value))
-                {
-                    _fechaRegreso = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(FechaRegreso)));
-                }
-            }
-        }
-        private TimeSpan _horaRegreso;
-        public TimeSpan HoraRegreso
-        {
-            get { return _horaRegreso; }
-            set
-            {
-                if (!Equals(_horaRegreso, value))
-                {
-                    _horaRegreso = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(HoraRegreso)));
-                }
-            }
-        }
-        private int _horaAlmuerzoFrec;
-        public int HoraAlmuerzoFrec
-        {
-            get { return _horaAlmuerzoFrec; }
-            set
-            {
-                if (!Equals(_horaAlmuerzoFrec, value))
-                {
-                    _horaAlmuerzoFrec = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(HoraAlmuerzoFrec)));
-                }
-            }
-        }
-        private int _tiempoAlmuerzoFrec;
-        public int TiempoAlmuerzoFrec
-        {
-            get { return _tiempoAlmuerzoFrec; }
-            set
-            {
-                if (!Equals(_tiempoAlmuerzoFrec, value))
-                {
-                    _tiempoAlmuerzoFrec = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(TiempoAlmuerzoFrec)));
-                }
-            }
-        }
-        private string _txtobservaciones;
-        public string Txtobservaciones
-        {
-            get { return _txtobservaciones; }
-            set
-            {
-                if (!Equals(_txtobservaciones, value))
-                {
-                    _txtobservaciones = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Txtobservaciones)));
-                }
-            }
-        }
-        private bool _isIndicator;
-        public bool IsIndicator
-        {
-            get { return _isIndicator; }
-            set
-            {
-                if (!Equals(_isIndicator, value))
-                {
-                    _isIndicator = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsIndicator)));
-                }
-            }
-        }
-        private bool _isEnabled;
-        public bool IsEnabled
-        {
-            get { return _isEnabled; }
-            set
-            {
-                if (!Equals(_isEnabled, value))
-                {
-                    _isEnabled = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsEnabled)));
+                    OnPropertyChanged();
                 }
             }
         }
@@ -283,25 +83,46 @@ namespace DaldaZa.ViewModels
 
         #region Constructors
         public SolicitudPermisoEmpViewModel(string modo, int idPermiso, DateTime? fechaInicial, DateTime? fechaFinal, int? tipoPermiso, string estado, int? tipoFrecuencia, string horaAlmuerzo, double? tiempoAlmuerzo, string observaciones, string horaInicial, string horaFinal)
+            : base(modo, idPermiso, fechaInicial, fechaFinal, tipoPermiso, estado, tipoFrecuencia, horaAlmuerzo, tiempoAlmuerzo, observaciones, horaInicial, horaFinal)
         {
-            this.apiService = new ApiService();
-            this.dialogService = new DialogService();
-            this.navigationService = new NavigationService();
-            this.modo = modo;
-            this.idPermiso = idPermiso;
-            this.fechaInicial = fechaInicial;
-            this.fechaFinal = fechaFinal;
-            this.estado = estado;
+            OpcionesPermiso = new ObservableCollection<TipoPermisoItemViewModel>
+            {
+                new TipoPermisoItemViewModel { QuestionOptionValue = 1, QuestionOption = "Cita médica" },
+                new TipoPermisoItemViewModel { QuestionOptionValue = DueloFamiliar, QuestionOption = "Duelo familiar" },
+                new TipoPermisoItemViewModel { QuestionOptionValue = 3, QuestionOption = "Asunto personal" },
+                new TipoPermisoItemViewModel { QuestionOptionValue = 4, QuestionOption = "Estudios" },
+            };
+            OpcionesPermisoParentesco = new ObservableCollection<TipoPermisoItemViewModel>
+            {
+                new TipoPermisoItemViewModel { QuestionOptionValue = 1, QuestionOption = "Padre o madre" },
+                new TipoPermisoItemViewModel { QuestionOptionValue = 2, QuestionOption = "Hijo(a)" },
+                new TipoPermisoItemViewModel { QuestionOptionValue = 3, QuestionOption = "Cónyuge" },
+                new TipoPermisoItemViewModel { QuestionOptionValue = 4, QuestionOption = "Hermano(a)" },
+                new TipoPermisoItemViewModel { QuestionOptionValue = 5, QuestionOption = "Abuelo(a)" },
+            };
+            SelectedOpcTiPermiso = OpcionesPermiso.FirstOrDefault(o => o.QuestionOptionValue == tipoPermiso);
         }
         #endregion
 
-        #region Commands
-        public ICommand GuardarCommand
+        #region Methods
+        protected override string Completar(SolicitudRH solicitud)
         {
-            get { return new RelayCommand(Guardar); }
-        }
-        private void Guardar()
-        {
+            if (SelectedOpcTiPermiso == null)
+            {
+                return "Seleccione el tipo de permiso.";
+            }
+            solicitud.i_actividad = 2;
+            solicitud.i_TipoPermiso = SelectedOpcTiPermiso.QuestionOptionValue;
+            if (IsVisibleDueloFam)
+            {
+                if (SelectedOpcTiPermisoParentesco == null)
+                {
+                    return "Seleccione el parentesco.";
+                }
+                solicitud.i_ubicacion = Ubicacion;
+                solicitud.i_TipoParentesco = SelectedOpcTiPermisoParentesco.QuestionOptionValue;
+            }
+            return null;
         }
         #endregion
     }

@@ -1,15 +1,20 @@
 using System;
-using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
+using Plugin.Connectivity;
+using DaldaZa.Classes;
+using DaldaZa.Data;
 using DaldaZa.Services;
 using Syncfusion.SfCalendar.XForms;
 
 namespace DaldaZa.ViewModels
 {
     /// <summary>
-    /// Vacation request, new ("add") or edited ("mod").
+    /// Vacation request, new ("add") or edited ("mod"): whole days on the calendar (OPCION 0) or
+    /// dates and hours with the lunch break (OPCION 1). Only a request in state "I" can be saved.
     /// </summary>
     public class SolicitudViewModel : INotifyPropertyChanged
     {
@@ -25,14 +30,28 @@ namespace DaldaZa.ViewModels
         public DateTime? fechaInicial;
         public DateTime? fechaFinal;
         public string estado;
+        protected int? tipoPermiso;
+        /// <summary>
+        /// The items of the page's lunch pickers, in their order.
+        /// </summary>
+        static readonly string[] horasAlmuerzo = { "10:00 AM", "10:30 AM", "11:00 AM", "11:30 AM", "12:00 PM", "12:30 PM" };
+        static readonly decimal[] tiemposAlmuerzo = { 1m, 1.5m };
         #endregion
 
         #region Events
         public event PropertyChangedEventHandler PropertyChanged;
+
+        protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
         #endregion
 
         #region Properties
         private int _oPCION;
+        /// <summary>
+        /// 0 shows the calendar, 1 the dates and hours.
+        /// </summary>
         public int OPCION
         {
             get { return _oPCION; }
@@ -41,7 +60,9 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_oPCION, value))
                 {
                     _oPCION = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(OPCION)));
+                    OnPropertyChanged();
+                    IsVisible = value == 0;
+                    IsVisible2 = value == 1;
                 }
             }
         }
@@ -54,7 +75,7 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_isVisible, value))
                 {
                     _isVisible = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsVisible)));
+                    OnPropertyChanged();
                 }
             }
         }
@@ -67,7 +88,7 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_selectedRange, value))
                 {
                     _selectedRange = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(SelectedRange)));
+                    OnPropertyChanged();
                 }
             }
         }
@@ -80,7 +101,7 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_isVisible2, value))
                 {
                     _isVisible2 = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsVisible2)));
+                    OnPropertyChanged();
                 }
             }
         }
@@ -93,7 +114,7 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_fechaSalida, value))
                 {
                     _fechaSalida = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(FechaSalida)));
+                    OnPropertyChanged();
                 }
             }
         }
@@ -106,7 +127,7 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_horaSalida, value))
                 {
                     _horaSalida = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(HoraSalida)));
+                    OnPropertyChanged();
                 }
             }
         }
@@ -119,7 +140,7 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_fechaRegreso, value))
                 {
                     _fechaRegreso = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(FechaRegreso)));
+                    OnPropertyChanged();
                 }
             }
         }
@@ -132,7 +153,7 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_horaRegreso, value))
                 {
                     _horaRegreso = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(HoraRegreso)));
+                    OnPropertyChanged();
                 }
             }
         }
@@ -145,7 +166,7 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_horaAlmuerzoFrec, value))
                 {
                     _horaAlmuerzoFrec = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(HoraAlmuerzoFrec)));
+                    OnPropertyChanged();
                 }
             }
         }
@@ -158,7 +179,7 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_tiempoAlmuerzoFrec, value))
                 {
                     _tiempoAlmuerzoFrec = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(TiempoAlmuerzoFrec)));
+                    OnPropertyChanged();
                 }
             }
         }
@@ -171,7 +192,7 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_txtobservaciones, value))
                 {
                     _txtobservaciones = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Txtobservaciones)));
+                    OnPropertyChanged();
                 }
             }
         }
@@ -184,7 +205,7 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_isIndicator, value))
                 {
                     _isIndicator = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsIndicator)));
+                    OnPropertyChanged();
                 }
             }
         }
@@ -197,7 +218,7 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_isEnabled, value))
                 {
                     _isEnabled = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsEnabled)));
+                    OnPropertyChanged();
                 }
             }
         }
@@ -214,6 +235,29 @@ namespace DaldaZa.ViewModels
             this.fechaInicial = fechaInicial;
             this.fechaFinal = fechaFinal;
             this.estado = estado;
+            this.tipoPermiso = tipoPermiso;
+
+            _oPCION = tipoFrecuencia ?? 0;
+            IsVisible = _oPCION == 0;
+            IsVisible2 = _oPCION == 1;
+            FechaSalida = fechaInicial?.Date ?? DateTime.Today;
+            FechaRegreso = fechaFinal?.Date ?? DateTime.Today;
+            TimeSpan.TryParse(horaInicial, out _horaSalida);
+            TimeSpan.TryParse(horaFinal, out _horaRegreso);
+            HoraAlmuerzoFrec = Array.IndexOf(horasAlmuerzo, horaAlmuerzo);
+            TiempoAlmuerzoFrec = Array.IndexOf(tiemposAlmuerzo, (decimal)(tiempoAlmuerzo ?? 0));
+            Txtobservaciones = observaciones;
+            IsEnabled = estado == "I";
+        }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// The permit page adds its own fields here. Returns the text of the first mistake, or null.
+        /// </summary>
+        protected virtual string Completar(SolicitudRH solicitud)
+        {
+            return null;
         }
         #endregion
 
@@ -222,8 +266,73 @@ namespace DaldaZa.ViewModels
         {
             get { return new RelayCommand(Guardar); }
         }
-        private void Guardar()
+
+        /// <summary>
+        /// Posts the request to the RRHH requests endpoint ("add" or "mod"), then goes back to the
+        /// history, which is loaded again.
+        /// </summary>
+        private async void Guardar()
         {
+            if (!CrossConnectivity.Current.IsConnected)
+            {
+                await dialogService.ShowMessage("Error", "Revisa tú conexión a Internet.");
+                return;
+            }
+            if (OPCION == 0 && SelectedRange == null)
+            {
+                await dialogService.ShowMessage("Advertencia", "Seleccione en el calendario los días de la solicitud.");
+                return;
+            }
+            if (OPCION == 1 && FechaRegreso.Date + HoraRegreso <= FechaSalida.Date + HoraSalida)
+            {
+                await dialogService.ShowMessage("Advertencia", "La fecha y hora de regreso deben ser posteriores a las de salida.");
+                return;
+            }
+
+            var user = DataSQLite.Instancia.GetAllUser().FirstOrDefault();
+            var parameter = DataSQLite.Instancia.GetAllParam().FirstOrDefault();
+
+            var solicitud = new SolicitudRH
+            {
+                i_operacion = modo,
+                i_actividad = 1,
+                i_idPermiso = idPermiso,
+                i_codigoEmpleado = user.CodigoEmpleado,
+                i_TipoPermiso = tipoPermiso,
+                i_TipoFrecuencia = OPCION,
+                i_fechaInicial = OPCION == 0 ? SelectedRange.StartDate : FechaSalida.Date,
+                i_fechaFinal = OPCION == 0 ? SelectedRange.EndDate : FechaRegreso.Date,
+                i_observaciones = Txtobservaciones,
+            };
+            if (OPCION == 1)
+            {
+                solicitud.i_HoraInicial = HoraSalida;
+                solicitud.i_HoraFinal = HoraRegreso;
+                solicitud.i_HoraAlmuerzo = HoraAlmuerzoFrec >= 0 ? horasAlmuerzo[HoraAlmuerzoFrec] : null;
+                solicitud.i_TiempoAlmuerzo = TiempoAlmuerzoFrec >= 0 ? tiemposAlmuerzo[TiempoAlmuerzoFrec] : (decimal?)null;
+            }
+            var error = Completar(solicitud);
+            if (error != null)
+            {
+                await dialogService.ShowMessage("Advertencia", error);
+                return;
+            }
+
+            IsIndicator = true;
+            IsEnabled = false;
+            var response = await apiService.PostSinList(parameter.URLBase, "/api",
+                "/EmpleadosC/RRHH/API_RRHH_spu_SolicitudesRRHH", user.TokenType, user.AccessToken, solicitud);
+            IsIndicator = false;
+            IsEnabled = true;
+            if (!response.IsSuccess)
+            {
+                await dialogService.ShowMessage("Error", response.Message);
+                return;
+            }
+
+            await dialogService.ShowMessage("Notificación", "Solicitud guardada con éxito.");
+            MainViewModel.GetInstance().HistPermVac?.Refresh();
+            await navigationService.Back();
         }
         #endregion
     }
