@@ -81,6 +81,8 @@ namespace DaldaZa.Host
         /// </summary>
         public void Run()
         {
+            // A dialog still open is answered first, then the screen is shown.
+            OnMainThread(() => { });
             OnMainThread(Show);
             string line;
             while ((line = readLine()) != null)
