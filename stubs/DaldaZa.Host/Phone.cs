@@ -29,7 +29,7 @@ namespace DaldaZa.Host
         static readonly PropertyInfo platformEnabled =
             typeof(VisualElement).GetProperty("IsPlatformEnabled", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
         static readonly MethodInfo sendTapped =
-            typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic);
+            typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
         static Phone current;
 
         readonly Func<string> readLine;
