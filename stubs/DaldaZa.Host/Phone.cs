@@ -610,7 +610,7 @@ namespace DaldaZa.Host
 
         void ShowPicker(Picker picker, string indent)
         {
-            var items = ((IList)picker.ItemsSource ?? (IList)picker.Items).Cast<object>()
+            var items = ((IEnumerable)picker.ItemsSource ?? picker.Items).Cast<object>()
                 .Select(i => picker.ItemDisplayBinding == null || picker.ItemsSource == null ? i?.ToString() : Display(picker, i)).ToList();
             var selected = picker.SelectedIndex >= 0 && picker.SelectedIndex < items.Count ? items[picker.SelectedIndex] : "";
             Line(picker, indent, $"lista \"{picker.Title}\": {selected}{(picker.IsEnabled ? "" : " (inactiva)")}");
