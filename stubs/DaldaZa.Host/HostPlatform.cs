@@ -184,6 +184,9 @@ namespace DaldaZa.Host
             // Loaded first so that DependencyService finds its resource loader, as on the phone.
             Assembly.Load("Xamarin.Forms.Xaml");
             Device.PlatformServices = platform;
+            // Animations tick on this start's main thread, not on that of an earlier start in the
+            // same process (the tests start the app many times): the cached ticker is dropped.
+            typeof(Ticker).GetProperty("Default").SetValue(null, null);
             Device.Info = new HostDeviceInfo();
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.Register<ISystemResourcesProvider, HostSystemResources>();
