@@ -36,21 +36,21 @@ namespace DaldaZa.Tests
 
         static int Lines(Session s, string text) => s.Screen.Split('\n').Count(l => l.Contains(text));
 
-        /// <summary>A seed where alopez keeps only the administrative options given.</summary>
-        static Action<StandInData> AlopezOnly(params string[] codigos) => data =>
+        /// <summary>A seed where alopez has no administrative option.</summary>
+        static void AlopezSinOpciones(StandInData data)
         {
             foreach (var row in data.Rows("/Seguridad/GetSP_MenuSelbeniaEmpleado").OfType<JsonObject>()
-                .Where(r => (string)r["_operacion"] == "E2" && !codigos.Contains((string)r["Codigo"])))
+                .Where(r => (string)r["_operacion"] == "E2"))
             {
                 var empleados = row["_empleados"].AsArray();
-                empleados.Remove(empleados.Single(e => (int)e == 1003));
+                empleados.Remove(empleados.SingleOrDefault(e => (int)e == 1003));
             }
-        };
+        }
 
         [Fact]
         public void J39_SubMenuShowsTheOptionsOfTheUsersRights()
         {
-            using (var s = Open(null, seed: AlopezOnly("AprobPermVac", "TrackingOCSC")))
+            using (var s = Open(null))
             {
                 Assert.Contains("GESTIONES ADMINISTRATIVAS", s.Screen);
                 Assert.Equal(8, Lines(s, "] toque: "));
@@ -59,17 +59,16 @@ namespace DaldaZa.Tests
                 s.Tap("toque: Cerrar Sesión");
                 s.SignIn("alopez@selbenia.example", "Selbenia.1003");
                 s.Tap("toque: Gestión Administrativa");
-                Assert.Equal(2, Lines(s, "] toque: "));
-                Assert.Contains("toque: Aprobación de Permisos y Vacaciones", s.Screen);
-                Assert.Contains("toque: Seguimiento OC", s.Screen);
-                Assert.DoesNotContain("Aprobación Solicitud de Compra", s.Screen);
+                Assert.Equal(4, Lines(s, "] toque: "));
+                Assert.Contains("toque: Aprobación Requisiciones Inv.", s.Screen);
+                Assert.DoesNotContain("Aprobación Solicitudes de Tesorería", s.Screen);
             }
         }
 
         [Fact]
         public void J39_UserWithoutAdministrativeOptionsIsToldAndSentBack()
         {
-            using (var s = new Session(AlopezOnly()))
+            using (var s = new Session(AlopezSinOpciones))
             {
                 s.SignIn("alopez@selbenia.example", "Selbenia.1003");
                 Assert.Contains("No cuenta con nigun acceso a la Gestión Administrativa", s.Tap("toque: Gestión Administrativa", "Aceptar"));
