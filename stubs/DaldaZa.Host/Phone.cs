@@ -39,7 +39,7 @@ namespace DaldaZa.Host
         readonly List<object> shown = new List<object>();
         readonly HashSet<Label> captions = new HashSet<Label>();
         object asked;
-        readonly Dictionary<WebView, string> webAddresses = new Dictionary<WebView, string>();
+        readonly Dictionary<WebView, WebViewSource> webAddresses = new Dictionary<WebView, WebViewSource>();
 
         /// <summary>
         /// Longest wait for the app to settle after a command (a server call, an animation).
@@ -329,11 +329,13 @@ namespace DaldaZa.Host
         void Load(WebView web)
         {
             var url = (web.Source as UrlWebViewSource)?.Url;
-            if (url == null || (webAddresses.TryGetValue(web, out var seen) && seen == url))
+            if (url == null || (webAddresses.TryGetValue(web, out var seen) && seen == web.Source))
             {
                 return;
             }
-            webAddresses[web] = url;
+            webAddresses[web] = web.Source;
+            // A hidden web view loads too (its request is the job): each load is printed.
+            output.WriteLine($">> web: {url}");
             IWebViewController controller = web;
             controller.SendNavigating(new WebNavigatingEventArgs(WebNavigationEvent.NewPage, web.Source, url));
             controller.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, web.Source, url, WebNavigationResult.Success));
