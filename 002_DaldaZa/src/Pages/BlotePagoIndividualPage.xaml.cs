@@ -8,12 +8,12 @@ namespace DaldaZa.Pages
     public partial class BlotePagoIndividualPage : TabbedPage
     {
         /// <summary>
-        /// Bindings such as RefreshCommand, BeaconsFound and IsBusy stay inert until a
-        /// BindingContext is set.
+        /// The page binds Main.BoletaPago; the slip lines use the row template built in code.
         /// </summary>
         public BlotePagoIndividualPage()
         {
             InitializeComponent();
+            ListaBoleta.ItemTemplate = CreateBoletaItemTemplate();
         }
 
     }
