@@ -22,6 +22,11 @@ namespace DaldaZa.ViewModels
 
         #region Events
         public event PropertyChangedEventHandler PropertyChanged;
+
+        protected void OnPropertyChanged(string propertyName)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
         #endregion
 
         #region Properties
@@ -34,7 +39,7 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_txtMarca, value))
                 {
                     _txtMarca = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(TxtMarca)));
+                    OnPropertyChanged(nameof(TxtMarca));
                 }
             }
         }
@@ -47,7 +52,7 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_txtModelo, value))
                 {
                     _txtModelo = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(TxtModelo)));
+                    OnPropertyChanged(nameof(TxtModelo));
                 }
             }
         }
@@ -60,7 +65,7 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_txtComentarios, value))
                 {
                     _txtComentarios = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(TxtComentarios)));
+                    OnPropertyChanged(nameof(TxtComentarios));
                 }
             }
         }
@@ -73,7 +78,7 @@ namespace DaldaZa.ViewModels
                 if (!Equals(_isRunning, value))
                 {
                     _isRunning = value;
-                    PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsRunning)));
+                    OnPropertyChanged(nameof(IsRunning));
                 }
             }
         }
@@ -94,8 +99,8 @@ namespace DaldaZa.ViewModels
             get { return new RelayCommand(EnviarSolicitud); }
         }
         /// <summary>
-        /// Checks brand and model, then posts the request (operation "MOB") and goes back when it is
-        /// saved; every exit path resets IsRunning.
+        /// Checks the fields, then posts the request (operation "MOB", or "VIS" for a visitor) and
+        /// goes back when it is saved; every exit path resets IsRunning.
         /// </summary>
         private async void EnviarSolicitud()
         {
@@ -110,28 +115,18 @@ namespace DaldaZa.ViewModels
             var mainUser = DataSQLite.Instancia.GetAllUser().FirstOrDefault();
             var mainParam = DataSQLite.Instancia.GetAllParam().FirstOrDefault();
 
-            if (string.IsNullOrEmpty(TxtMarca))
+            var error = Revisar();
+            if (error != null)
             {
-                await dialogService.ShowMessage("Error", "Debe ingresar la marca del dispositivo.");
-                IsRunning = false;
-                return;
-            }
-            if (string.IsNullOrEmpty(TxtModelo))
-            {
-                await dialogService.ShowMessage("Error", "Debe ingresar el modelo del dispositivo.");
+                await dialogService.ShowMessage("Error", error);
                 IsRunning = false;
                 return;
             }
 
-            var solicitud = new ServiciosRed
-            {
-                i_operacion = "MOB",
-                i_marcaTel = TxtMarca,
-                i_modelo = TxtModelo,
-                i_Desripcion = TxtComentarios,
-                Codigo = mainUser.CodigoEmpleado.ToString(),
-                username = mainUser.UserName
-            };
+            var solicitud = Solicitud();
+            solicitud.i_Desripcion = TxtComentarios;
+            solicitud.Codigo = mainUser.CodigoEmpleado.ToString();
+            solicitud.username = mainUser.UserName;
 
             var cadena = "/SolicitudesServicio/PostSP_SolicitudServiciosRed";
 
@@ -147,6 +142,32 @@ namespace DaldaZa.ViewModels
             await dialogService.ShowMessage("Notificación", "El personal encargado ha recibido su solicitud, pronto se le atenderá ");
             IsRunning = false;
             await navigationService.Back();
+        }
+
+        /// <summary>
+        /// The text of the first field missing, or null.
+        /// </summary>
+        protected virtual string Revisar()
+        {
+            if (string.IsNullOrEmpty(TxtMarca))
+            {
+                return "Debe ingresar la marca del dispositivo.";
+            }
+            if (string.IsNullOrEmpty(TxtModelo))
+            {
+                return "Debe ingresar el modelo del dispositivo.";
+            }
+            return null;
+        }
+
+        protected virtual ServiciosRed Solicitud()
+        {
+            return new ServiciosRed
+            {
+                i_operacion = "MOB",
+                i_marcaTel = TxtMarca,
+                i_modelo = TxtModelo
+            };
         }
         #endregion
     }
