@@ -73,8 +73,7 @@ namespace DaldaZa
             {
                 // The URLBase environment variable, when set, points the app at another server.
                 string url = Environment.GetEnvironmentVariable("URLBase") ?? App.Current.Resources["URLBase"].ToString();
-                // Stores the URLBase resource value as a parameter row before the version check
-                // runs.
+                // Stores that URLBase as a parameter row before the version check runs.
                 DataSQLite.Instancia.AddParameters(url, "1");
 
                 try
