@@ -77,12 +77,14 @@ namespace DaldaZa.Tests
                 s.Date("fecha:", new System.DateTime(2026, 12, 21));
                 s.Send($"date {s.Number("fecha:", 1)} 2026-12-21");
                 s.Type("hora:", "13:00");
-                s.Send($"type {s.Number("hora:", 1)} 16:00");
+                s.Send($"type {s.Number("hora:", 1)} 17:00");
                 Assert.Contains("Seleccione el parentesco", s.Tap("botón: Guardar", "Aceptar"));
                 s.Pick("Parentesco", 4);
                 s.Pick("Ubicación", 1);
                 s.Tap("botón: Guardar", "Aceptar");
                 Assert.Contains("12/21/2026", s.Screen);
+                Assert.Contains("Horas: 4", s.Screen);
+                Assert.Equal(0, (int)s.Api.Data().HrRequests.Last()["NumeroDias"]);
                 var body = s.Api.Data().Received[SavePath].Single();
                 Assert.Equal(2, (int)body["i_actividad"]);
                 Assert.Equal(2, (int)body["i_TipoPermiso"]);

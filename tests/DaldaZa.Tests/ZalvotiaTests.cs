@@ -163,6 +163,7 @@ namespace DaldaZa.Tests
                 Assert.Contains("Transacción: 701012610", s.Screen);
                 s.Type("campo \"Año\"", "2025");
                 Assert.Contains("Transacción: 701012510", s.Tap("botón: CONSULTAR"));
+                Assert.Contains("Monto: L -2,500.00", s.Screen);
                 Assert.Contains("*** Detalle transacción: Numero: 701012501", s.Tap("toque: Transacción: 701012501", "Cerrar"));
                 s.Type("campo \"Año\"", "2019");
                 Assert.Contains("No se encontro ninguna transacción para este año", s.Tap("botón: CONSULTAR", "Aceptar"));
@@ -190,7 +191,7 @@ namespace DaldaZa.Tests
         {
             using (var s = Open("Estado de Cuenta"))
             {
-                Assert.Contains("384.00", s.Tap("toque: Ahorro Navideño"));
+                Assert.Contains("192.00", s.Tap("toque: Ahorro Navideño"));
                 s.Tap("pestaña: Detalle");
                 Assert.Contains("11/30/2019", s.Screen);
                 Assert.Contains("Int:", s.Tap("fila: Depósito"));
@@ -202,7 +203,7 @@ namespace DaldaZa.Tests
         {
             using (var s = Open("Estado de Cuenta"))
             {
-                Assert.Contains("154500.00", s.Tap("toque: Depósito a Plazo Fijo"));
+                Assert.Contains("154000.00", s.Tap("toque: Depósito a Plazo Fijo"));
                 Assert.Contains("Transacción: 701052506", s.Tap("pestaña: Detalle"));
             }
         }
