@@ -296,15 +296,17 @@ namespace DaldaZa.Api
             }
             row["fechaInicial"] = Iso(inicial.Value.Date);
             row["fechaFinal"] = Iso(final.Value.Date);
-            row["horaInicial"] = Hora(Json.Field(body, "i_HoraInicial"));
-            row["horaFinal"] = Hora(Json.Field(body, "i_HoraFinal"));
+            var salida = Tiempo(body, "i_HoraInicial");
+            var regreso = Tiempo(body, "i_HoraFinal");
+            row["horaInicial"] = Hora(salida);
+            row["horaFinal"] = Hora(regreso);
             // Whole days count from the first date to the last; a request by hours (frecuencia 1) counts the time
             // from the first date and hour to the last, less the lunch time sent, so a same-day one counts 0 days.
             var porHoras = Json.Int(body["i_TipoFrecuencia"]) == 1;
-            var tiempo = final.Value.Date + Tiempo(body, "i_HoraFinal") - (inicial.Value.Date + Tiempo(body, "i_HoraInicial"));
-            var horas = (decimal)(tiempo - TimeSpan.FromDays(tiempo.Days)).TotalHours - (Json.Dec(body["i_TiempoAlmuerzo"]) ?? 0m);
+            var tiempo = final.Value.Date + (regreso ?? TimeSpan.Zero) - (inicial.Value.Date + (salida ?? TimeSpan.Zero));
+            var horas = porHoras ? Math.Max(0m, (decimal)(tiempo.TotalHours - tiempo.Days * 24) - (Json.Dec(body["i_TiempoAlmuerzo"]) ?? 0m)) : 0m;
             row["NumeroDias"] = Json.Int(body["i_numeroDias"]) ?? (porHoras ? tiempo.Days : (int)(final.Value.Date - inicial.Value.Date).TotalDays + 1);
-            row["NumeroHoras"] = (double)(Json.Dec(body["i_numeroHoras"]) ?? (porHoras ? Math.Max(0m, horas) : 0m));
+            row["NumeroHoras"] = (double)(Json.Dec(body["i_numeroHoras"]) ?? horas);
             row["tipoPermiso"] = Json.Int(body["i_TipoPermiso"]) ?? 0;
             row["observaciones"] = Json.Field(body, "i_observaciones") ?? "";
             row["tipoFrecuencia"] = Json.Int(body["i_TipoFrecuencia"]) ?? 0;
@@ -397,12 +399,12 @@ namespace DaldaZa.Api
 
         private static string Iso(DateTime date) => date.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture);
 
-        /// <summary>"08:30:00" (a TimeSpan as the app sends it) as "08:30"; empty when absent.</summary>
-        private static TimeSpan Tiempo(JsonNode body, string name) =>
-            TimeSpan.TryParse(Json.Field(body, name), CultureInfo.InvariantCulture, out var t) ? t : TimeSpan.Zero;
+        /// <summary>A field holding "08:30:00" (a TimeSpan as the app sends it); null when absent.</summary>
+        private static TimeSpan? Tiempo(JsonNode body, string name) =>
+            TimeSpan.TryParse(Json.Field(body, name), CultureInfo.InvariantCulture, out var t) ? t : (TimeSpan?)null;
 
-        private static string Hora(string timeSpan) =>
-            TimeSpan.TryParse(timeSpan, CultureInfo.InvariantCulture, out var t) ? t.ToString(@"hh\:mm") : "";
+        /// <summary>A time as "08:30"; empty when absent.</summary>
+        private static string Hora(TimeSpan? hora) => hora?.ToString(@"hh\:mm") ?? "";
         #endregion
     }
 }
