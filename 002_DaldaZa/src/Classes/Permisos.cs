@@ -22,7 +22,7 @@ namespace DaldaZa.Classes
             {
                 string reg = reglas[i];
 
-                if (Array.Exists(Reglasusuario, reglaUsuario => reg.IndexOf(reglaUsuario, StringComparison.OrdinalIgnoreCase) > 1))
+                if (Array.Exists(Reglasusuario, reglaUsuario => reg.Equals(reglaUsuario, StringComparison.OrdinalIgnoreCase)))
 
                     return true;
 
