@@ -205,6 +205,7 @@ namespace DaldaZa.Tests
             {
                 Assert.Contains("154000.00", s.Tap("toque: Depósito a Plazo Fijo"));
                 Assert.Contains("Transacción: 701052506", s.Tap("pestaña: Detalle"));
+                Assert.Contains("Ineteres: 0.00", s.Screen);
             }
         }
 

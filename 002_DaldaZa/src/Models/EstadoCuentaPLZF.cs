@@ -81,9 +81,9 @@ namespace DaldaZa.Models
         {
             get
             {
-                // Cantidad_Trans is a string, so "N" has no effect and the interest appears as
+                // Interes_Ganado is a string, so "N" has no effect and the interest appears as
                 // received. Monto shows Saldo_Total unformatted for the same reason.
-                return string.Format("Fecha: {0:d}\nIneteres: {1:N}\nObservacion:{2} ", FechaTrans, Cantidad_Trans,Observacion);
+                return string.Format("Fecha: {0:d}\nIneteres: {1:N}\nObservacion:{2} ", FechaTrans, Interes_Ganado,Observacion);
             }
         }
         public string Monto
