@@ -16,6 +16,7 @@ namespace DaldaZa.Models
         /// <summary>
         /// SQLite-net does not store a List property as a column.
         /// </summary>
+        [Ignore]
         public List<User> Users { get; set; }
 
         public override int GetHashCode()
