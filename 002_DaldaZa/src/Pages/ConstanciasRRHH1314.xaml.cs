@@ -2,6 +2,7 @@ using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Services;
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using DaldaZa.Data;
@@ -64,10 +65,20 @@ namespace DaldaZa.Pages
 
             //Codigos envia la web view
 
+            var envio = new TaskCompletionSource<WebNavigationResult>();
+            EventHandler<WebNavigatedEventArgs> alNavegar = (s, args) => envio.TrySetResult(args.Result);
+            Webview.Navigated += alNavegar;
             Webview.Source = string.Format("https://admisiones.university.example/ConstanciasRRHHEVO?CodEmp={0}&Codtipo={1}&EmprPesta={2}&tipoaut={3}", user.CodigoEmpleado, 4, pkEmpresa.SelectedIndex+1, pktipo.SelectedIndex+1);
+            var resultado = await envio.Task;
+            Webview.Navigated -= alNavegar;
 
-            // The confirmation is shown without waiting for the submit navigation, so it appears
-            // whatever the form returns.
+            if (resultado != WebNavigationResult.Success)
+            {
+                await DisplayAlert("Advertencia", "No se pudo enviar la solicitud, intenta de nuevo.", "Ok");
+                return;
+            }
+
+            // The confirmation is shown only after the submit navigation completes successfully.
             await DisplayAlert("Notificación", "La autorización de 13/14  se genero de forma correcta, la autorización saldrá impresa de forma automática en las oficinas de Recurso Humanos.", "Ok");
 
             await Navigation.PopPopupAsync(); //Se cierra un popup
