@@ -192,6 +192,7 @@ namespace DaldaZa.Tests
                 Assert.Contains("Solicitud 2025030012 denegada con éxito", s.Tap("botón: Guardar", "Ok"));
                 Assert.DoesNotContain("ST: 2025030012", s.Screen);
                 Assert.Equal("Falta la factura", (string)Received(s, Tesoreria)["i_motivo"]);
+                Assert.Equal("N", (string)Received(s, Tesoreria)["i_autoriza"]);
             }
         }
 

@@ -55,7 +55,7 @@ namespace DaldaZa.Pages
                     i_mes = item.Mes,
                     i_year = item.Año,
                     i_solicitud = item.Solicitud,
-                    i_autoriza = "S",
+                    i_autoriza = "N",
                     i_operacion = "AUT",
                     i_usuario = user.UserName,
                     i_tiposol = item.F_Pago.Substring(0, 1),
