@@ -132,9 +132,9 @@ namespace DaldaZa.Pages
                 }
                 else { 
                     
-                    // LoadDiasFestivos also sets BlackoutDates, so whichever of the two requests
-                    // finishes last decides whether taken days or holidays are shown as blocked.
-                    calendar.BlackoutDates = black_dates;
+                    // LoadDiasFestivos also sets BlackoutDates, so holidays already received are
+                    // kept alongside the taken days.
+                    calendar.BlackoutDates = black_dates.Concat(festivos_dates).ToList();
                 }
             }            
         }
@@ -172,9 +172,11 @@ namespace DaldaZa.Pages
             else
             {
                 this.ReloadDiasFestivos((List<DetalleVacaciones>)response.Result);
-                // This replaces the whole BlackoutDates list rather than merging it with the taken
-                // days set by LoadSolicitudDetalle.
-                calendar.BlackoutDates = festivos_dates;
+                // This merges the holidays with the taken days set by LoadSolicitudDetalle, which
+                // are blocked only when the request is not in state "I".
+                calendar.BlackoutDates = mainViewModel.Solicitud?.estado == "I"
+                    ? festivos_dates
+                    : festivos_dates.Concat(black_dates).ToList();
             }
 
         }
