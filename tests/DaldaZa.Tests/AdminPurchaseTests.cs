@@ -97,6 +97,7 @@ namespace DaldaZa.Tests
                 Assert.DoesNotContain("SC: 2022-03-0016", s.Screen);
 
                 s.Tap("menú: Buscar Por Descripción");
+                Assert.Contains("SC: 2022-03-0016", s.Tap("buscar \"Descripción...\""));
                 s.Type("buscar \"Descripción...\"", "etiquetas");
                 s.Tap("buscar \"Descripción...\"");
                 Assert.Contains("Etiquetas para inventario", s.Screen);

@@ -481,8 +481,8 @@ namespace DaldaZa.ViewModels
                 {
                     if (SelectedAutorizadoresOC != null)
                     {
-                        // Filter is trimmed before sending, so it must not be null when the
-                        // description panel is used.
+                        // A search with no text typed sends an empty description.
+                        if (this.Filter == null) this.Filter = "";
                         if (SelectedAutorizadoresOC.ID == 1) { LoadSolicitudes("1", "2", "", "", "", this.Filter.Trim().ToString()); return; }
                         if (SelectedAutorizadoresOC.ID == 2) { LoadSolicitudes("2", "2", "", "", "", this.Filter.Trim().ToString()); return; }
                         if (SelectedAutorizadoresOC.ID == 3) { LoadSolicitudes("3", "2", "", "", "", this.Filter.Trim().ToString()); return; }
