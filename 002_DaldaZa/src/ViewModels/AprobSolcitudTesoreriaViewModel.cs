@@ -39,6 +39,7 @@ namespace DaldaZa.ViewModels
         private int i_monedaPick;
         private string moneda;
         private string fPago;
+        private int loadVersion;
         public string Filter { get; set; }
         private int i_fpagoPick = 1;      
         public DateTime FechaIni { get; set; }
@@ -84,18 +85,24 @@ namespace DaldaZa.ViewModels
 
             IsIndicator = true;
 
-            // Query values are inserted without escaping. i_opcion is "Get", "Fec" or "Des".
+            // The filter text is escaped; other query values are inserted as they are. i_opcion is "Get", "Fec" or "Des".
             var UrlUsers = string.Format(
                 "/EmpleadosC/QuavaNor/" +
                 "GetSP_SolicitudesTesoreria?i_concepto={0}&i_moneda={1}&i_solicitud={2}&" +
                 "i_tiposol={3}&i_filtro={4}&i_opcion={5}&i_usuario={6}&i_fechaini={7}&i_fechafin={8}",
-                 i_concepto, i_moneda, i_solicitud, i_tiposol, i_filtro, i_opcion, user.UserName, i_FechaIni, i_fechaFin);
+                 i_concepto, i_moneda, i_solicitud, i_tiposol, Uri.EscapeDataString(i_filtro ?? ""), i_opcion, user.UserName, i_FechaIni, i_fechaFin);
+            var request = ++this.loadVersion;
             var response = await apiService.Get<SolicitudTesoreria>(
                 parameter.URLBase,
                 "/api",
                 UrlUsers,
                 user.TokenType,
                 user.AccessToken);
+
+            if (request != this.loadVersion)
+            {
+                return;
+            }
 
             if (!response.IsSuccess)
             {
