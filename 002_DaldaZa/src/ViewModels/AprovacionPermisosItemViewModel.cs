@@ -138,11 +138,10 @@ namespace DaldaZa.ViewModels
 
                             response = await apiService.PostSinList(parameter.URLBase, "/api",
                                "/EmpleadosC/RRHH/API_RRHH_spu_SolicitudesRRHH", user.TokenType, user.AccessToken, proceso22);
-                            // In the Permiso branch an error returns without clearing
-                            // IsVisibleLoading, so the loading indicator stays on.
                             if (!response.IsSuccess)
                             {
                                 await dialogService.ShowMessage("Error", response.Message);
+                                MVM.AprovacionEmp_permisos.IsVisibleLoading = false;
                                 return;
                             }
 
@@ -160,6 +159,7 @@ namespace DaldaZa.ViewModels
                             if (!response2.IsSuccess)
                             {
                                 await dialogService.ShowMessage("Error", response2.Message);
+                                MVM.AprovacionEmp_permisos.IsVisibleLoading = false;
                                 return;
                             }
 
@@ -217,11 +217,10 @@ namespace DaldaZa.ViewModels
 
                             response = await apiService.PostSinList(parameter.URLBase, "/api",
                                "/EmpleadosC/RRHH/API_RRHH_spu_SolicitudesRRHH", user.TokenType, user.AccessToken, proceso2);
-                            // On a failed post this method returns without resetting
-                            // IsVisibleLoading.
                             if (!response.IsSuccess)
                             {
                                 await dialogService.ShowMessage("Error", response.Message);
+                                MVM.AprovacionEmp_permisos.IsVisibleLoading = false;
                                 return;
                             }
 
@@ -239,6 +238,7 @@ namespace DaldaZa.ViewModels
                             if (!response1.IsSuccess)
                             {
                                 await dialogService.ShowMessage("Error", response1.Message);
+                                MVM.AprovacionEmp_permisos.IsVisibleLoading = false;
                                 return;
                             }
                             MainViewModel mainViewModel = MainViewModel.GetInstance();
@@ -268,6 +268,7 @@ namespace DaldaZa.ViewModels
                             if (!response.IsSuccess)
                             {
                                 await dialogService.ShowMessage("Error", response.Message);
+                                MVM.AprovacionEmp_permisos.IsVisibleLoading = false;
                                 return;
                             }
                             
@@ -285,6 +286,7 @@ namespace DaldaZa.ViewModels
                             if (!response3.IsSuccess)
                             {
                                 await dialogService.ShowMessage("Error", response3.Message);
+                                MVM.AprovacionEmp_permisos.IsVisibleLoading = false;
                                 return;
                             }
 
@@ -342,6 +344,7 @@ namespace DaldaZa.ViewModels
                         if (!response.IsSuccess)
                         {
                             await dialogService.ShowMessage("Error", response.Message);
+                            MVM.AprovacionEmp_permisos.IsVisibleLoading = false;
                             return;
                         }
 
@@ -359,6 +362,7 @@ namespace DaldaZa.ViewModels
                         if (!response1.IsSuccess)
                         {
                             await dialogService.ShowMessage("Error", response1.Message);
+                            MVM.AprovacionEmp_permisos.IsVisibleLoading = false;
                             return;
                         }
 
@@ -389,6 +393,7 @@ namespace DaldaZa.ViewModels
                         if (!response.IsSuccess)
                         {
                             await dialogService.ShowMessage("Error", response.Message);
+                            MVM.AprovacionEmp_permisos.IsVisibleLoading = false;
                             return;
                         }
 
@@ -406,6 +411,7 @@ namespace DaldaZa.ViewModels
                         if (!response1.IsSuccess)
                         {
                             await dialogService.ShowMessage("Error", response1.Message);
+                            MVM.AprovacionEmp_permisos.IsVisibleLoading = false;
                             return;
                         }
 
