@@ -188,14 +188,14 @@ namespace DaldaZa.ViewModels
                 return;
             }
 
-            // char.IsNumber accepts every Unicode digit, not only ASCII 0-9, so parsing can still
-            // fail on such input. Very long digit strings can overflow decimal.Parse or int.Parse.
-            if (!MontoP.ToCharArray().All(char.IsNumber))
+            // char.IsNumber accepts every Unicode digit, not only ASCII 0-9, so each value is also
+            // test-parsed; input that does not parse, or is too long, gets the same message.
+            if (!MontoP.ToCharArray().All(char.IsNumber) || !decimal.TryParse(MontoP, out _))
             {
                 await dialogService.ShowMessage("Advertencia", "El campo monto solo permite ingreso de numeros.");
                 return;
             }
-            if (!PlazoP.ToCharArray().All(char.IsNumber))
+            if (!PlazoP.ToCharArray().All(char.IsNumber) || !int.TryParse(PlazoP, out _))
             {
                 await dialogService.ShowMessage("Advertencia", "El plazo monto solo permite ingreso de numeros.");
                 return;
@@ -205,9 +205,8 @@ namespace DaldaZa.ViewModels
                 await dialogService.ShowMessage("Advertencia", "El monto debe ser mayor a 0");
                 return;
             }
-            // A type with no rate (null) fails this comparison and skips the message, so the
-            // instalment is still computed.
-            if (this.TASAPRESTAMO <= 0)
+            // A type with no rate (null) is treated like a rate of 0 and shows the message.
+            if (this.TASAPRESTAMO == null || this.TASAPRESTAMO <= 0)
             {
                 await dialogService.ShowMessage("Advertencia", "La tasa debe ser mayor a 0");
                 return;
@@ -251,12 +250,12 @@ namespace DaldaZa.ViewModels
                 return;
             }
 
-            if (!MontoS.ToCharArray().All(char.IsNumber))
+            if (!MontoS.ToCharArray().All(char.IsNumber) || !decimal.TryParse(MontoS, out _))
             {
                 await dialogService.ShowMessage("Advertencia", "El campo monto solo permite ingreso de numeros.");
                 return;
             }
-            if (!PlazoS.ToCharArray().All(char.IsNumber))
+            if (!PlazoS.ToCharArray().All(char.IsNumber) || !int.TryParse(PlazoS, out _))
             {
                 await dialogService.ShowMessage("Advertencia", "El plazo monto solo permite ingreso de numeros.");
                 return;
@@ -266,7 +265,7 @@ namespace DaldaZa.ViewModels
                 await dialogService.ShowMessage("Advertencia", "El monto debe ser mayor a 0");
                 return;
             }
-            if (this.TASASERVICIO <= 0)
+            if (this.TASASERVICIO == null || this.TASASERVICIO <= 0)
             {
                 await dialogService.ShowMessage("Advertencia", "La tasa debe ser mayor a 0");
                 return;
@@ -276,7 +275,7 @@ namespace DaldaZa.ViewModels
                 await dialogService.ShowMessage("Advertencia", "El plazo debe ser mayor a 0");
                 return;
             }
-            // If the rate is null, .Value throws here.
+            // A null rate has already been stopped by the check above.
             CuotaMensualS = string.Format("{0:N}", PMT(Convert.ToDouble(this.TASASERVICIO.Value), int.Parse(PlazoS), Convert.ToDouble(decimal.Parse(MontoS))));
         }
         /// <summary>
