@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using DaldaZa.Models.RRHH;
@@ -168,7 +169,7 @@ namespace DaldaZa.ViewModels
 
             // The date is sent to the API as yyyy/MM/dd, e.g. 2024/03/07.
             DateTime startDate = DateTime.Today;
-            string fecha = startDate.ToString("yyyy/MM/dd");
+            string fecha = startDate.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture);
 
             var user = DataSQLite.Instancia.GetAllUser().FirstOrDefault();
             var parameter = DataSQLite.Instancia.GetAllParam().FirstOrDefault();
@@ -285,7 +286,7 @@ namespace DaldaZa.ViewModels
 
             // Both dates are cut to midnight and sent as yyyy/MM/dd; Codigoopcion is always sent
             // as 1.
-            var url = $"/EmpleadosC/RRHH/API_DeduccionesVarias_fecha?i_fechaInicial={i_fechaInicial.Date.ToString("yyyy/MM/dd")}&i_FechaFinal={i_FechaFinal.Date.ToString("yyyy/MM/dd")}&CodigoDeduccion={CodigoDeduccion}&CodigoEmpleado={user.CodigoEmpleado}&Codigoopcion={1}";
+            var url = $"/EmpleadosC/RRHH/API_DeduccionesVarias_fecha?i_fechaInicial={i_fechaInicial.Date.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture)}&i_FechaFinal={i_FechaFinal.Date.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture)}&CodigoDeduccion={CodigoDeduccion}&CodigoEmpleado={user.CodigoEmpleado}&Codigoopcion={1}";
 
 
             var response = await apiService.Get<DetalleDeduccionesVarias>(
