@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Text.Json.Nodes;
 using DaldaZa.Api;
@@ -13,9 +14,9 @@ namespace DaldaZa.Tests
         const string Solicitudes = "/EmpleadosC/ZALVOTIA/PostSP_SolicitudesZALVOTIA";
 
         /// <summary>Signs in, opens card JAM02 and, when given, one of its options.</summary>
-        static Session Open(string option = null, string user = "cmejia", string code = "1001")
+        static Session Open(string option = null, string user = "cmejia", string code = "1001", Action<StandInData> seed = null)
         {
-            var s = new Session();
+            var s = new Session(seed);
             s.SignIn(user, "Selbenia." + code);
             s.Tap("toque: ZALVOTIA");
             if (option != null)
@@ -189,11 +190,18 @@ namespace DaldaZa.Tests
         [Fact]
         public void J36_ChristmasSavingsStatement()
         {
-            using (var s = Open("Estado de Cuenta"))
+            // The app asks for the current year's rows: the seed's rows are moved to it.
+            using (var s = Open("Estado de Cuenta", seed: d =>
+            {
+                foreach (var row in d.Rows("/EmpleadosC/ZALVOTIA/Get_SP_EstadoCuentaAHN").OfType<JsonObject>())
+                {
+                    row["Fecha_Trans"] = DateTime.Now.Year + ((string)row["Fecha_Trans"]).Substring(4);
+                }
+            }))
             {
                 Assert.Contains("192.00", s.Tap("toque: Ahorro Navideño"));
                 s.Tap("pestaña: Detalle");
-                Assert.Contains("11/30/2019", s.Screen);
+                Assert.Contains($"11/30/{DateTime.Now.Year}", s.Screen);
                 Assert.Contains("Int:", s.Tap("fila: Depósito"));
             }
         }

@@ -208,8 +208,8 @@ namespace DaldaZa.ViewModels
 
         #region Cargar Transacciones
         /// <summary>
-        /// Loads the account's transactions. The year is fixed at 2019 in the query, so changing
-        /// the year means editing the URL.
+        /// Loads the account's transactions. The year in the query is the current year taken
+        /// from the device clock.
         /// </summary>
         private async void LoadTransacciones(int i_cuenta)
         {
@@ -221,7 +221,7 @@ namespace DaldaZa.ViewModels
 
             User userLocal = DataSQLite.Instancia.GetAllUser().FirstOrDefault();
             string urlQuery;
-            urlQuery = $"/EmpleadosC/ZALVOTIA/Get_SP_EstadoCuentaAHN?i_CodCuenta={i_cuenta}&i_anio=2019";
+            urlQuery = $"/EmpleadosC/ZALVOTIA/Get_SP_EstadoCuentaAHN?i_CodCuenta={i_cuenta}&i_anio={DateTime.Now.Year}";
             Parameter parametro = DataSQLite.Instancia.GetAllParam().FirstOrDefault();
 
           var response = await apiService.Get<EstadoCuentaAHN>(
@@ -307,8 +307,11 @@ namespace DaldaZa.ViewModels
 
             }
 
-            var correspondingViewModel = ECTransacionesAHN.Where(t => t.Numero == SelectedPerson.Numero).FirstOrDefault();
-            correspondingViewModel.IsVisible = true;
+            if (SelectedPerson != null)
+            {
+                var correspondingViewModel = ECTransacionesAHN.Where(t => t.Numero == SelectedPerson.Numero).FirstOrDefault();
+                correspondingViewModel.IsVisible = true;
+            }
 
    
 
