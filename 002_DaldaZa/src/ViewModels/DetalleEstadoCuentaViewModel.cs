@@ -308,8 +308,8 @@ namespace DaldaZa.ViewModels
         }
 
         /// <summary>
-        /// Works the same way as the AHN screen: one expanded row, matched by Numero, and it throws
-        /// when no row matches.
+        /// Works the same way as the AHN screen: one expanded row, matched by Numero, and nothing
+        /// changes for a selection with no matching row.
         /// </summary>
         private void ExpandOrCollapseSeledItem()
         {
@@ -317,12 +317,12 @@ namespace DaldaZa.ViewModels
             {
 
                 var previousCorrespondingViewModel = ECAportaciones.Where(t => t.Numero == PreviousSelectedPerson.Numero).FirstOrDefault();
-                previousCorrespondingViewModel.IsVisible = false;
+                if (previousCorrespondingViewModel != null) previousCorrespondingViewModel.IsVisible = false;
 
             }
 
-            var correspondingViewModel = ECAportaciones.Where(t => t.Numero == SelectedPerson.Numero).FirstOrDefault();
-            correspondingViewModel.IsVisible = true;
+            var correspondingViewModel = SelectedPerson == null ? null : ECAportaciones.Where(t => t.Numero == SelectedPerson.Numero).FirstOrDefault();
+            if (correspondingViewModel != null) correspondingViewModel.IsVisible = true;
 
 
 
