@@ -312,9 +312,18 @@ namespace DaldaZa.ViewModels
         void ExpandOrCollapseSeledItem()
         {
             if (PreviousSelectedPerson != null)
-                this.ECTransacionesPLZF.Where((t) => t.Numero == PreviousSelectedPerson.Numero).FirstOrDefault().IsVisible = false;
+            {
+                var previous = this.ECTransacionesPLZF.Where((t) => t.Numero == PreviousSelectedPerson.Numero).FirstOrDefault();
+                if (previous != null)
+                    previous.IsVisible = false;
+            }
 
-            this.ECTransacionesPLZF.Where((t) => t.Numero == SelectedPerson.Numero).FirstOrDefault().IsVisible = true;
+            if (SelectedPerson != null)
+            {
+                var current = this.ECTransacionesPLZF.Where((t) => t.Numero == SelectedPerson.Numero).FirstOrDefault();
+                if (current != null)
+                    current.IsVisible = true;
+            }
             PreviousSelectedPerson = SelectedPerson;
         }
         bool isRefreshing;
