@@ -86,7 +86,8 @@ namespace DaldaZa.ViewModels
             if (PreviousSelectedPerson != null)
                 this.ECPrestamo.Where((t) => t.Numero == PreviousSelectedPerson.Numero).FirstOrDefault().IsVisible = false;
 
-            this.ECPrestamo.Where((t) => t.Numero == SelectedPerson.Numero).FirstOrDefault().IsVisible = true;
+            if (SelectedPerson != null)
+                this.ECPrestamo.Where((t) => t.Numero == SelectedPerson.Numero).FirstOrDefault().IsVisible = true;
             PreviousSelectedPerson = SelectedPerson;
         }
 
@@ -293,6 +294,7 @@ namespace DaldaZa.ViewModels
         private void ReloadTCuentasAportaciones(List<EstadoCuentaPrestamo> responseResult)
         {
             this.ECPrestamo.Clear();
+            this.PreviousSelectedPerson = null;
             foreach (var item in responseResult)
             {
                 this.ECPrestamo.Add(new EstadoCuentaPrestamoItemViewModel
