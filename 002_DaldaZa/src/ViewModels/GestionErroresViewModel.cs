@@ -365,9 +365,6 @@ namespace DaldaZa.ViewModels
                 if (file != null)
                 {
                     imageArray = FilesHelper.ReadFully(file.GetStream());
-                    // The file is disposed after its bytes are read; the field still references
-                    // it, so a second send would read a disposed file.
-                    file.Dispose();
                 }
                 else
                 {
@@ -411,6 +408,9 @@ namespace DaldaZa.ViewModels
                 await dialogService.ShowMessage(
                         "Notificación",
                         $"Solicitud de problema fue enviado a Soporte.");
+                // The file is disposed only after the report was sent; a failed send keeps it
+                // readable for another attempt.
+                file?.Dispose();
 
             }
 
