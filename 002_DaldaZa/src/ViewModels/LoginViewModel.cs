@@ -387,6 +387,17 @@ namespace DaldaZa.ViewModels
                    token.TokenType,
                   token.AccessToken);
 
+            if (responsePA == null || !responsePA.IsSuccess || responsePA.Result == null)
+            {
+                this.IsRunning = false;
+                this.IsEnabled = true;
+
+                await this.dialogService.ShowMessage(
+                    "Error",
+                    "Ocurrio un problema al recuperar la información del usuario, intente mas tarde.");
+                return;
+            }
+
             var valido = int.Parse(responsePA.Result.ToString());
 
 
