@@ -347,6 +347,7 @@ namespace DaldaZa.ViewModels
                     {
                         return file.GetStream();
                     });
+                imageArray = null;
                 // Shows the photo, hides the add button and marks that a picture exists;
                 // DeletePicture reverses exactly these three flags.
                 IsVisibleFoto = true;
@@ -447,10 +448,13 @@ namespace DaldaZa.ViewModels
             // bytes, not the file.
             if (file != null)
             {
-                imageArray = FilesHelper.ReadFully(file.GetStream());
-                // After disposing, the photo must be taken again before another submission uses
-                // this file.
-                file.Dispose();
+                if (imageArray == null)
+                {
+                    imageArray = FilesHelper.ReadFully(file.GetStream());
+                    // After disposing, later submissions reuse the bytes already read from this
+                    // file.
+                    file.Dispose();
+                }
             }
             else
             {
