@@ -624,13 +624,13 @@ namespace DaldaZa.ViewModels
                 return;
             }
 
-            // The photo is read into memory and disposed before the request, so after this point
-            // the MediaFile cannot be read again. The preview stream factory would fail if it ran
-            // now.
+            // The photo is read into memory, disposed and forgotten before the request, so another
+            // send asks for a new capture. The preview stream factory would fail if it ran now.
             if (file != null)
             {
                 this.imageArray = FilesHelper.ReadFully(this.file.GetStream());
                 file.Dispose();
+                file = null;
             }
             else
             {
