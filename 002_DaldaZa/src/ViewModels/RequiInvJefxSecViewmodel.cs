@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Linq;
@@ -27,6 +28,7 @@ namespace DaldaZa.ViewModels
         private DialogService dialogService;
         private NavigationService navigationService;
         SeccionReqInv secciones;
+        private int solicitudesVersion;
         public event PropertyChangedEventHandler PropertyChanged;
         public ObservableCollection<SeccionesRequisionesInvItemViewModel> SeccionesReqInv { get; set; }
         public ObservableCollection<SolicitudesRequiInvItemViewModel> SolicitudesReqInv { get; set; }
@@ -63,14 +65,14 @@ namespace DaldaZa.ViewModels
                     {
                         if (opcion == 0)
                         {
-                            // This date range ends at 13/11/2021, while the Opcion setter sends
-                            // 13/11/2019, so the same filter can return different rows depending
-                            // on which property triggered the load.
+                            // This date range ends at today's date, the same range the Opcion
+                            // setter sends, so the same filter returns the same rows whichever
+                            // property triggered the load.
                             LoadSolicitudes(
                                 "P",
                                 secciones.CodSeccion,
                                 "13/03/1996",
-                                "13/11/2021");
+                                DateTime.Now.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture));
                         }
                         if (opcion == 1)
                         {
@@ -78,7 +80,7 @@ namespace DaldaZa.ViewModels
                                 "A",
                                 secciones.CodSeccion,
                                 "13/03/1996",
-                                "13/11/2021");
+                                DateTime.Now.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture));
                         }
                         if (opcion == 2)
                         {
@@ -86,7 +88,7 @@ namespace DaldaZa.ViewModels
                                 "R",
                                 secciones.CodSeccion,
                                 "13/03/1996",
-                                "13/11/2021");
+                                DateTime.Now.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture));
                         }
 
                     }
@@ -143,7 +145,7 @@ namespace DaldaZa.ViewModels
                                     "P",
                                     SelectedSecciones.CodSeccion,
                                     "13/03/1996",
-                                    "13/11/2019");
+                                    DateTime.Now.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture));
                             }
                             if (opcion == 1)
                             {
@@ -151,7 +153,7 @@ namespace DaldaZa.ViewModels
                                     "A",
                                     SelectedSecciones.CodSeccion,
                                     "13/03/1996",
-                                    "13/11/2019");
+                                    DateTime.Now.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture));
                             }
                             if (opcion == 2)
                             {
@@ -159,7 +161,7 @@ namespace DaldaZa.ViewModels
                                     "R",
                                     SelectedSecciones.CodSeccion,
                                     "13/03/1996",
-                                    "13/11/2019");
+                                    DateTime.Now.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture));
                             }
                         }
                     }
@@ -196,7 +198,7 @@ namespace DaldaZa.ViewModels
                           "P",
                           "0",
                           "13/03/1996",
-                          "13/11/2021");
+                          DateTime.Now.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture));
             }
             else
             {
@@ -322,6 +324,7 @@ namespace DaldaZa.ViewModels
         //---------------------------
         private async void LoadSolicitudes(string i_estado, string i_filtroSeccion, string i_finicio, string i_ffinal)
         {
+            var version = ++solicitudesVersion;
             
             // With no connection the old list stays on screen and the indicator is not touched.
             if (!CrossConnectivity.Current.IsConnected)
@@ -336,10 +339,15 @@ namespace DaldaZa.ViewModels
             SolicitudesReqInv.Clear();
             IsIndicator = true;
             // Pending, or the case where Secc is 0, allows authorize; authorized allows annul. For
-            // rejected (2) with Secc 1, the flags keep whatever the previous load set.
+            // rejected (2) with Secc 1, neither action is allowed.
             if (this.Opcion == 0 || this.Secc == 0)
             {
                 this.aut = true;
+                this.anul = false;
+            }
+            else if (this.Opcion == 2)
+            {
+                this.aut = false;
                 this.anul = false;
             }
             if (this.Opcion == 1)
@@ -367,6 +375,11 @@ namespace DaldaZa.ViewModels
                 resourcesol,
                 userASP.TokenType,
                 userASP.AccessToken);
+
+            if (version != solicitudesVersion)
+            {
+                return;
+            }
 
             if (!responseSolicitudes.IsSuccess)
             {
