@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using Xamarin.Forms;
@@ -30,6 +31,7 @@ namespace DaldaZa.ViewModels
         private int opcion;
         private bool aut;
         private bool anul;
+        private int solicitudesVersion;
         #endregion Atribut
 
         #region constructor
@@ -69,13 +71,13 @@ namespace DaldaZa.ViewModels
                         if (opcion == 0)
                         {
 
-                            // The date range is fixed, so every load asks for the same window
-                            // whatever section is chosen.
-                            LoadSolicitudes("A", secciones.CodSeccion, "13/03/1996", "13/11/2018");
+                            // The date range runs from a fixed start to today, so every load asks
+                            // for the same window whatever section is chosen.
+                            LoadSolicitudes("A", secciones.CodSeccion, "13/03/1996", DateTime.Today.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture));
                         }
                         if (opcion == 1)
                         {
-                            LoadSolicitudes("R", secciones.CodSeccion, "13/03/1996", "13/11/2018");
+                            LoadSolicitudes("R", secciones.CodSeccion, "13/03/1996", DateTime.Today.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture));
                         }
                     }
                 }
@@ -106,11 +108,11 @@ namespace DaldaZa.ViewModels
                             if (opcion == 0)
                             {
 
-                                LoadSolicitudes("A", SelectedSecciones.CodSeccion, "13/03/1996", "13/11/2018");
+                                LoadSolicitudes("A", SelectedSecciones.CodSeccion, "13/03/1996", DateTime.Today.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture));
                             }
                             if (opcion == 1)
                             {
-                                LoadSolicitudes("R", SelectedSecciones.CodSeccion, "13/03/1996", "13/11/2018");
+                                LoadSolicitudes("R", SelectedSecciones.CodSeccion, "13/03/1996", DateTime.Today.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture));
                             }
 
                         }
@@ -192,6 +194,7 @@ namespace DaldaZa.ViewModels
         /// </summary>
         private async void LoadSolicitudes(string i_estado, string i_filtroSeccion, string i_finicio, string i_ffinal)
         {
+            var version = ++solicitudesVersion;
             if (!CrossConnectivity.Current.IsConnected)
             {
                 await dialogService.ShowMessage("Error", "Revisa tú conexión a Internet.");
@@ -216,6 +219,11 @@ namespace DaldaZa.ViewModels
                 anul = true;
                 aut = false;
             }
+            if (Opcion == 2)
+            {
+                aut = false;
+                anul = false;
+            }
             var Usuario = DataSQLite.Instancia.GetAllUser().Any() ?
                 DataSQLite.Instancia.GetAllUser().First() : null;
             var Parametro = DataSQLite.Instancia.GetAllParam().Any() ?
@@ -230,6 +238,10 @@ namespace DaldaZa.ViewModels
             var response = await apiService.Get<SolicitudesReqInventario>(
                                 Parametro.URLBase, "/api", url, Usuario.TokenType, Usuario.AccessToken);
 
+            if (version != solicitudesVersion)
+            {
+                return;
+            }
 
             if (!response.IsSuccess)
             {
