@@ -339,10 +339,9 @@ namespace DaldaZa.ViewModels
             IsvisibleMsjinfo = false;
 
             this.IsIndicator = true;
-            // Values are inserted into the query string without escaping, so a description
-            // containing '&' or '#' changes the request that is sent.
+            // The description is escaped; the other values go into the query string as they are.
             String endPont = String.Format("/EmpleadosC/QuavaNor/GetSP_List_SC?i_operacion=LST&i_accion=SC&i_usuario={0}&i_Opcion={1}&i_modolst={2}&" +
-                                          "i_year={3}&i_mes={4}&i_solicitud={5}&i_descripcion={6}", user.UserName, i_Opcion, i_modolst, i_year, i_mes, i_solicitud, i_descripcion);
+                                          "i_year={3}&i_mes={4}&i_solicitud={5}&i_descripcion={6}", user.UserName, i_Opcion, i_modolst, i_year, i_mes, i_solicitud, Uri.EscapeDataString(i_descripcion ?? ""));
             var respose = await this.apiService.Get<SolicitudesCompra>(param.URLBase, "/api", endPont, user.TokenType, user.AccessToken);
 
             // On failure the previous rows stay cleared and the empty-list message stays hidden,

@@ -137,7 +137,7 @@ namespace DaldaZa.ViewModels
             // containing '&' or '=' changes the query.
             var UrlUsers = string.Format(
                 "/EmpleadosC/QuavaNor/GetSP_SolicitudesOT?i_Estado={0}&i_Username={1}&i_Seccion={2}&" +
-                    "i_fechaini={3}&i_fechaFin={4}&i_Filtro={5}&i_Opcion={6}", i_Estado, user.UserName,i_Seccion,i_fechaini, i_fechaFin, i_filtro, i_Opcion);
+                    "i_fechaini={3}&i_fechaFin={4}&i_Filtro={5}&i_Opcion={6}", i_Estado, user.UserName,i_Seccion,i_fechaini, i_fechaFin, Uri.EscapeDataString(i_filtro ?? ""), i_Opcion);
             var response = await apiService.Get<OrdenTrabajo>(
                 parameter.URLBase,
                 "/api",

@@ -224,7 +224,7 @@ namespace DaldaZa.ViewModels
             
             var user = DataSQLite.Instancia.GetAllUser().FirstOrDefault();
             var param = DataSQLite.Instancia.GetAllParam().FirstOrDefault();
-            var url = $"/EmpleadosC/QuavaNor/GetSP_AsientoDiario?i_seccion={i_seccion}&i_fechaini={i_fechaini}&i_fechafin={i_fechafin}&i_descripcion={i_descripcion}&i_username={user.UserName}&i_Opcion={i_opcion}";
+            var url = $"/EmpleadosC/QuavaNor/GetSP_AsientoDiario?i_seccion={i_seccion}&i_fechaini={i_fechaini}&i_fechafin={i_fechafin}&i_descripcion={Uri.EscapeDataString(i_descripcion ?? "")}&i_username={user.UserName}&i_Opcion={i_opcion}";
 
             var response = await apiService.Get<AsientoDiario>(param.URLBase, "/api", url, user.TokenType, user.AccessToken);
             if (!response.IsSuccess)

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -81,7 +82,7 @@ namespace DaldaZa.ViewModels
             var user = DataSQLite.Instancia.GetAllUser().FirstOrDefault();
             var Params = DataSQLite.Instancia.GetAllParam().FirstOrDefault();
 
-            var controller = $"/EmpleadosC/BoletadePagoIndividual/GetSP_ListaEmpleadosSelbeniaApp?i_Filtro={filtro}" +
+            var controller = $"/EmpleadosC/BoletadePagoIndividual/GetSP_ListaEmpleadosSelbeniaApp?i_Filtro={Uri.EscapeDataString(filtro ?? "")}" +
                 $"&i_opcion={operacion}";
 
 

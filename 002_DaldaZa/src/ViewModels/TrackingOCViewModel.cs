@@ -212,7 +212,7 @@ namespace DaldaZa.ViewModels
             IsIndicator = true;
 
             //traigo el trackin deseado
-            string controlador = $"/EmpleadosC/QuavaNor/GetSP_Tracking_SC_OC?username={user.UserName}&anio={anio}&mes={month}&solicitud={soliC}&filtro={filtro}";
+            string controlador = $"/EmpleadosC/QuavaNor/GetSP_Tracking_SC_OC?username={user.UserName}&anio={anio}&mes={month}&solicitud={soliC}&filtro={Uri.EscapeDataString(filtro ?? "")}";
 
             //traemos el resultado de la api
             Response response = await apiService.Get<TrackingOC_SC>(param.URLBase, "/api", controlador, user.TokenType, user.AccessToken);
