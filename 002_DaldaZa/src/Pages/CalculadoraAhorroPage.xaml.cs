@@ -27,9 +27,10 @@ namespace DaldaZa.Pages
                 return;
             }
 
-            // Only digits pass this check, so a decimal point or a sign is rejected. The amount is
-            // therefore always a whole number by the time it is parsed.
-            if (!txtMontoDep.Text.ToCharArray().All(Char.IsNumber))
+            // Only digits that parse pass this check, so a decimal point, a sign or an over-long
+            // amount is rejected. The amount is therefore always a whole number by the time it
+            // is parsed.
+            if (!txtMontoDep.Text.ToCharArray().All(Char.IsNumber) || !decimal.TryParse(txtMontoDep.Text, out _))
             {
                 await DisplayAlert("Advertencia", "El monto debe solo contener numeros ", "Ok");
                 return;
@@ -107,7 +108,7 @@ namespace DaldaZa.Pages
         /// </summary>
         private void txtMontoDep_TextChanged(object sender, TextChangedEventArgs e)
         {
-            if (!txtMontoDep.Text.ToCharArray().All(Char.IsNumber))
+            if (!txtMontoDep.Text.ToCharArray().All(Char.IsNumber) || txtMontoDep.Text != "" && !decimal.TryParse(txtMontoDep.Text, out _))
             {
                 return;
             }
