@@ -1,3 +1,4 @@
+using System.Globalization;
 using System;
 using System.Linq;
 using System.Net.Http;
@@ -41,7 +42,7 @@ namespace DaldaZa.Pages
 			dataGrid.AllowGroupExpandCollapse = true;
 			dataGrid.AutoExpandGroups = false;
 			var fecha = DateTime.Today;
-			var fechaNew = fecha.ToString("yyyy/MM/dd");
+			var fechaNew = fecha.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture);
 			// Loads today's balance at once. Calcular is async void, so the constructor does not
 			// wait for it.
 			Calcular(fechaNew);
@@ -95,8 +96,7 @@ namespace DaldaZa.Pages
 
 		private void Fechacalculo_DateSelected(object sender, DateChangedEventArgs e)
 		{
-			// The "/" in the format becomes the current culture's date separator.
-			Calcular(e.NewDate.ToString("yyyy/MM/dd"));
+			Calcular(e.NewDate.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture));
 		}
 	}
 }

@@ -11,6 +11,7 @@ using GalaSoft.MvvmLight.Command;
 using Plugin.Connectivity;
 using Xamarin.Forms;
 using System.ComponentModel;
+using System.Globalization;
 using DaldaZa.Models;
 
 namespace DaldaZa.ViewModels
@@ -534,19 +535,18 @@ namespace DaldaZa.ViewModels
         }
 
         /// <summary>
-        /// In a custom format '/' is replaced by the current culture's date separator, so the text
-        /// sent depends on device settings. Unset dates give "01/01/0001".
+        /// Dates are sent as dd/MM/yyyy whatever the device's culture. Unset dates give "01/01/0001".
         /// </summary>
         private void FiltroFecha()
         {
             if(Opcion == false)
              {
-                this.LoadSolicitudes("I", "0", FechaIni.ToString("dd/MM/yyyy"), FechaFin.ToString("dd/MM/yyyy"), "","Fec");
+                this.LoadSolicitudes("I", "0", FechaIni.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), FechaFin.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), "","Fec");
             }
 
             if (Opcion == true)
             {
-                this.LoadSolicitudes("A", "0", FechaIni.ToString("dd/MM/yyyy"), FechaFin.ToString("dd/MM/yyyy"), "","Fec");
+                this.LoadSolicitudes("A", "0", FechaIni.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), FechaFin.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), "","Fec");
             }
         }
 

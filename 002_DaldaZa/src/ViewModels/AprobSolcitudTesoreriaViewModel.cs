@@ -8,6 +8,7 @@ using GalaSoft.MvvmLight.Command;
 using Newtonsoft.Json;
 using Plugin.Connectivity;
 using System.ComponentModel;
+using System.Globalization;
 using System.Runtime.CompilerServices;
 
 using DaldaZa.Data;
@@ -503,8 +504,8 @@ namespace DaldaZa.ViewModels
                         moneda = "02";
                         fPago = "T";
                     }
-                    // Dates are year-first, and '/' becomes the culture's date separator.
-                    this.LoadSolicitudes("Fec", "", moneda, "", fPago, "", FechaIni.ToString("yyyy/MM/dd"), FechaFin.ToString("yyyy/MM/dd"));
+                    // Dates are year-first, with '/' whatever the device's culture.
+                    this.LoadSolicitudes("Fec", "", moneda, "", fPago, "", FechaIni.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture), FechaFin.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture));
 
                 }
                 else

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
@@ -83,7 +84,7 @@ namespace DaldaZa.ViewModels
                         {
                             // Dates are sent as dd/MM/yyyy text, e.g. 5 March 2024 becomes
                             // "05/03/2024"; the server's option code "FEC" selects the date query.
-                            LoadSolicitudes(SelectedSecciones.CodSeccion, FechaIni.ToString("dd/MM/yyyy"), FechaFin.ToString("dd/MM/yyyy"), "", "FEC");
+                            LoadSolicitudes(SelectedSecciones.CodSeccion, FechaIni.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), FechaFin.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), "", "FEC");
                         }
                         else
                         {
@@ -429,7 +430,7 @@ namespace DaldaZa.ViewModels
         {
             if (SelectedSecciones != null)
             {
-                LoadSolicitudes(SelectedSecciones.CodSeccion, FechaIni.ToString("dd/MM/yyyy"), FechaFin.ToString("dd/MM/yyyy"), "", "FEC");
+                LoadSolicitudes(SelectedSecciones.CodSeccion, FechaIni.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), FechaFin.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), "", "FEC");
             }
         }
 
@@ -449,7 +450,7 @@ namespace DaldaZa.ViewModels
             IsRefreshing = true;
             if (IsvisibleFechas && SelectedSecciones != null)
             {
-                LoadSolicitudes(SelectedSecciones.CodSeccion, FechaIni.ToString("dd/MM/yyyy"), FechaFin.ToString("dd/MM/yyyy"), "", "FEC");
+                LoadSolicitudes(SelectedSecciones.CodSeccion, FechaIni.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), FechaFin.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture), "", "FEC");
             }
 
             // Both branches can run only if both panels are visible, which the filter commands

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
@@ -133,7 +134,7 @@ namespace DaldaZa.ViewModels
                 return;
             }
 
-            string FiltroVal = Filter.ToString("dd/MM/yyyy");
+            string FiltroVal = Filter.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
             var user = DataSQLite.Instancia.GetAllUser().FirstOrDefault();
             var Params = DataSQLite.Instancia.GetAllParam().FirstOrDefault();
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System;
 using DaldaZa.Classes;
 
@@ -79,7 +80,7 @@ namespace DaldaZa.ViewModels
             {
                 i_operacion = "VIS",
                 i_nombrePersona = TxtNombre,
-                i_feha = FechaOcupa.ToString("yyyy/MM/dd"),
+                i_feha = FechaOcupa.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture),
                 i_hora = HoraOcupa,
                 i_cantidadDispositivos = CantidadDisp + 1
             };

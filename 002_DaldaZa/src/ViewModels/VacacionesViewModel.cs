@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
@@ -290,7 +291,7 @@ namespace DaldaZa.ViewModels
             DateTime theDate = DateTime.Today;
             // Today is the default calculation date and is shown to the user through FechaCalculo.
             FechaCalculo = theDate;
-            string fechaDeCalculo = theDate.ToString("yyyy/MM/dd");
+            string fechaDeCalculo = theDate.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture);
 
 
             //cargo al usuario desde la sqlite
@@ -338,7 +339,7 @@ namespace DaldaZa.ViewModels
             }
             
             //convertimos la fecha para el JSON
-            string fechaJSON = FechaCalculo.ToString("yyyy/MM/dd");
+            string fechaJSON = FechaCalculo.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture);
 
             //cargo al usuario desde la sqlite
             User user = DataSQLite.Instancia.GetAllUser().FirstOrDefault();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using Plugin.Connectivity;
 using DaldaZa.Classes;
@@ -179,7 +180,7 @@ namespace DaldaZa.ViewModels.ProfileUsers
             cardItemsProfile.Add(new HealthProfile { Category = "Celular", CategoryValue = info.CelularEmp, ImagePath = "ic_user.png" });
             cardItemsProfile.Add(new HealthProfile { Category = "Fecha de Ingreso", CategoryValue = string.Format("{0:dd/MM/yyyy}", info.Fecha_Inicio), ImagePath = "calendar.png" });
 
-            string fecha = DateTime.Today.ToString("yyyy/MM/dd");
+            string fecha = DateTime.Today.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture);
             var url = $"/EmpleadosC/RRHH/API_RRHH_rpe_vacaciones_acumuladas_web?codigoEmpleado={user.CodigoEmpleado}&fecha={fecha}";
             Response responseVac = await apiService.GetSinList<Vacaciones>(param.URLBase, "/api", url, user.TokenType, user.AccessToken);
             if (!responseVac.IsSuccess)
