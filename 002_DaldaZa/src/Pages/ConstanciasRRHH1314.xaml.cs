@@ -2,9 +2,9 @@ using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Services;
 using System;
 using System.Linq;
-using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using DaldaZa.Classes;
 using DaldaZa.Data;
 using DaldaZa.Models;
 
@@ -65,16 +65,8 @@ namespace DaldaZa.Pages
 
             //Codigos envia la web view
 
-            var envio = new TaskCompletionSource<WebNavigationResult>();
-            EventHandler<WebNavigatedEventArgs> alNavegar = (s, args) => envio.TrySetResult(args.Result);
-            Webview.Navigated += alNavegar;
-            Webview.Source = string.Format("https://admisiones.university.example/ConstanciasRRHHEVO?CodEmp={0}&Codtipo={1}&EmprPesta={2}&tipoaut={3}", user.CodigoEmpleado, 4, pkEmpresa.SelectedIndex+1, pktipo.SelectedIndex+1);
-            var resultado = await envio.Task;
-            Webview.Navigated -= alNavegar;
-
-            if (resultado != WebNavigationResult.Success)
+            if (!await WebViewHelper.Enviar(this, Webview, string.Format("https://admisiones.university.example/ConstanciasRRHHEVO?CodEmp={0}&Codtipo={1}&EmprPesta={2}&tipoaut={3}", user.CodigoEmpleado, 4, pkEmpresa.SelectedIndex+1, pktipo.SelectedIndex+1)))
             {
-                await DisplayAlert("Advertencia", "No se pudo enviar la solicitud, intenta de nuevo.", "Ok");
                 return;
             }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Net;
-using System.Threading.Tasks;
 using Xamarin.Forms;
 using DaldaZa.Data;
 using System.Linq;
@@ -164,16 +163,8 @@ namespace DaldaZa.Pages
             // Assigning the source to the hidden WebView is what sends the print request. The
             // month goes 1-based and the payroll is identified by PPL_CODPLA. The alert and the
             // closing popup wait for the page to finish loading.
-            var envio = new TaskCompletionSource<WebNavigationResult>();
-            EventHandler<WebNavigatedEventArgs> alNavegar = (s, args) => envio.TrySetResult(args.Result);
-            Webview.Navigated += alNavegar;
-            Webview.Source = $"https://forms.example/ConstanciasRRHHEVO?CodEmp={user.CodigoEmpleado}&Codtipo=5&i_anio={pkanio.SelectedItem.ToString()}&i_mes={(pkmes.SelectedIndex+1).ToString()}&i_planilla={planilla.PPL_CODPLA}&i_dispositivo={desk}&i_IP={MyIp}";
-            var resultado = await envio.Task;
-            Webview.Navigated -= alNavegar;
-
-            if (resultado != WebNavigationResult.Success)
+            if (!await WebViewHelper.Enviar(this, Webview, $"https://forms.example/ConstanciasRRHHEVO?CodEmp={user.CodigoEmpleado}&Codtipo=5&i_anio={pkanio.SelectedItem.ToString()}&i_mes={(pkmes.SelectedIndex+1).ToString()}&i_planilla={planilla.PPL_CODPLA}&i_dispositivo={desk}&i_IP={MyIp}"))
             {
-                await DisplayAlert("Advertencia", "No se pudo enviar la solicitud, intenta de nuevo.", "Ok");
                 return;
             }
 

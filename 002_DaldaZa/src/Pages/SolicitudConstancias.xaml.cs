@@ -1,9 +1,9 @@
 using Rg.Plugins.Popup.Extensions;
 using System;
 using System.Linq;
-using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using DaldaZa.Classes;
 using DaldaZa.Data;
 using DaldaZa.Models;
 
@@ -85,7 +85,7 @@ namespace DaldaZa.Pages
                 // Codtipo picks the certificate: 1 is the embassy letter, 2 is the letter without
                 // deductions and 3 is the letter with deductions. Enviar sends the request and
                 // the success alert waits for the page to load.
-                if (!await Enviar($"https://portal.example/ConstanciasRRHHEVO?CodEmp={codigo.CodigoEmpleado}&Codtipo={1}")) return;
+                if (!await WebViewHelper.Enviar(this, Webview, $"https://portal.example/ConstanciasRRHHEVO?CodEmp={codigo.CodigoEmpleado}&Codtipo={1}")) return;
                 await DisplayAlert("Notificación", "La constancia para la Embajada Americana se Genero de forma correcta, la constancia saldrá impresa de forma automática en las oficinas de Recurso Humanos.", "Ok");
 
             }
@@ -98,7 +98,7 @@ namespace DaldaZa.Pages
             if (resultado)
             {
                 var codigo = DataSQLite.Instancia.GetAllUser().FirstOrDefault();
-                if (!await Enviar($"https://portal.example/ConstanciasRRHHEVO?CodEmp={codigo.CodigoEmpleado}&Codtipo={2}")) return;
+                if (!await WebViewHelper.Enviar(this, Webview, $"https://portal.example/ConstanciasRRHHEVO?CodEmp={codigo.CodigoEmpleado}&Codtipo={2}")) return;
                 await DisplayAlert("Notificación", "La Constancia de Trabajo sin deducciones se Genero de forma correcta, la constancia saldrá impresa de forma automática en las oficinas de Recurso Humanos.", "Ok");
             }
          
@@ -110,7 +110,7 @@ namespace DaldaZa.Pages
             if (resultado)
             {
                 var codigo = DataSQLite.Instancia.GetAllUser().FirstOrDefault();
-                if (!await Enviar($"https://portal.example/ConstanciasRRHHEVO?CodEmp={codigo.CodigoEmpleado}&Codtipo={3}")) return;
+                if (!await WebViewHelper.Enviar(this, Webview, $"https://portal.example/ConstanciasRRHHEVO?CodEmp={codigo.CodigoEmpleado}&Codtipo={3}")) return;
                 await DisplayAlert("Notificación", "La Constancia de Trabajo con deducciones se Genero de forma correcta, la constancia saldrá impresa de forma automática en las oficinas de Recurso Humanos.", "Ok");
             }
                 
@@ -125,25 +125,6 @@ namespace DaldaZa.Pages
         private async void btn_BoletadePago_Clicked(object sender, EventArgs e)
         {
             await Navigation.PushPopupAsync(new Quanerio_ImpresionBoletaPago(), true);
-        }
-
-        /// <summary>
-        /// Loads the request's address in the web view and waits for it; a failed load is told
-        /// and gives false.
-        /// </summary>
-        private async Task<bool> Enviar(string url)
-        {
-            var envio = new TaskCompletionSource<WebNavigationResult>();
-            EventHandler<WebNavigatedEventArgs> alNavegar = (s, args) => envio.TrySetResult(args.Result);
-            Webview.Navigated += alNavegar;
-            Webview.Source = url;
-            var resultado = await envio.Task;
-            Webview.Navigated -= alNavegar;
-            if (resultado != WebNavigationResult.Success)
-            {
-                await DisplayAlert("Advertencia", "No se pudo enviar la solicitud, intenta de nuevo.", "Ok");
-            }
-            return resultado == WebNavigationResult.Success;
         }
 
     }
