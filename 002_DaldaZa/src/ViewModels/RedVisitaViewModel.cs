@@ -1,5 +1,5 @@
-using System.Globalization;
 using System;
+using System.Globalization;
 using DaldaZa.Classes;
 
 namespace DaldaZa.ViewModels
