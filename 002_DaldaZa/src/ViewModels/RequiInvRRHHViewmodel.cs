@@ -266,7 +266,7 @@ namespace DaldaZa.ViewModels
         }
 
         /// <summary>
-        /// Clears again because an earlier overlapping load may already have added rows.
+        /// Replaces the list with the rows of the last load; an earlier load's reply is dropped.
         /// </summary>
         private void ReloadSolicitudes(List<SolicitudesReqInventario> result)
         {
