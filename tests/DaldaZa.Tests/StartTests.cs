@@ -1,4 +1,6 @@
+using System.Linq;
 using DaldaZa.Api;
+using DaldaZa.Data;
 using Xunit;
 
 namespace DaldaZa.Tests
@@ -39,6 +41,7 @@ namespace DaldaZa.Tests
                 s.SignIn("jperez", "Selbenia.1002");
                 Assert.Contains(Welcome, s.Restart());
                 s.SignIn("jperez", "Selbenia.1002", remember: true);
+                Assert.Null(DataSQLite.Instancia.GetAllUser().Single().Password);
                 Assert.Contains(Menu, s.Restart());
                 s.Tap("toque: Cerrar Sesión");
                 s.Api.Data().Seed["token"]["hours"] = -1;
@@ -85,6 +88,7 @@ namespace DaldaZa.Tests
                 s.Type("campo \"Usuario\"", "1002");
                 s.Type("campo \"Password\"", "Quanerio.1002");
                 Assert.Contains(Menu, s.Tap("botón: LOG IN"));
+                Assert.Null(DataSQLite.Instancia.GetAllUser().Single().Password);
             }
         }
 

@@ -279,8 +279,9 @@ namespace DaldaZa.ViewModels
             user.Cod_Rol = idrolstring;
             user.IsRememberedHuella = false;
 
+            // The password is not stored on the device.
             DataSQLite.Instancia.AddUsers(user.CodigoEmpleado, user.UserName, user.Email, user.Nombres, user.Apellidos, user.DisplayName, user.TokenId, user.Cod_Rol, user.CodigoEmpleado, user.AccessToken,
-                user.TokenType, user.TokenExpires, user.Password, user.IsRemembered, false);
+                user.TokenType, user.TokenExpires, null, user.IsRemembered, false);
 
             this.Password = null;
 
@@ -455,8 +456,9 @@ namespace DaldaZa.ViewModels
             user.Cod_Rol = idrolstring;
             user.IsRememberedHuella = false;
 
+            // The password is not stored on the device.
             DataSQLite.Instancia.AddUsers(user.CodigoEmpleado, user.UserName, user.Email, user.Nombres, user.Apellidos, user.DisplayName, user.TokenId, user.Cod_Rol, user.CodigoEmpleado, user.AccessToken,
-                user.TokenType, user.TokenExpires, user.Password, user.IsRemembered, false);
+                user.TokenType, user.TokenExpires, null, user.IsRemembered, false);
 
             this.Password = null;
 
