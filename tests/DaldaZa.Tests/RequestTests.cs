@@ -107,6 +107,19 @@ namespace DaldaZa.Tests
         }
 
         [Fact]
+        public void J14_ProcessedPermitBlocksItsDaysBesideTheHolidays()
+        {
+            using (var s = Open("jperez", "1002"))
+            {
+                s.Tap("pestaña: Permisos");
+                s.Send($"tap {s.Number("botón: Ver", 1)}");
+                var blocked = s.Pick("Tipo de Frecuencia", 0);
+                Assert.Contains("2026-03-09", blocked);
+                Assert.Contains("2026-12-25", blocked);
+            }
+        }
+
+        [Fact]
         public void J15_OnlyAnEnteredRequestIsDeleted()
         {
             using (var s = Open("jperez", "1002"))

@@ -119,7 +119,8 @@ namespace DaldaZa.Pages
             }
             else
             {
-                calendar.BlackoutDates = black_dates;
+                // LoadDiasFestivos also sets BlackoutDates, so holidays already received are kept.
+                calendar.BlackoutDates = black_dates.Concat(festivos_dates).ToList();
             }
         }
 
@@ -152,9 +153,11 @@ namespace DaldaZa.Pages
             }
 
             ReloadDiasFestivos((List<DetalleVacaciones>)response.Result);
-            // LoadSolicitudDetalle may also assign BlackoutDates. Both loads run at once, so
-            // whichever response arrives last decides which dates are blacked out.
-            calendar.BlackoutDates = festivos_dates;
+            // Both loads run at once, so the taken days LoadSolicitudDetalle blocks outside state
+            // "I" are kept beside the holidays.
+            calendar.BlackoutDates = mainViewModel.SolicitudPermisoEmp?.estado == "I"
+                ? festivos_dates
+                : festivos_dates.Concat(black_dates).ToList();
         }
 
         void ReloadDiasFestivos(List<DetalleVacaciones> result)
