@@ -27,10 +27,7 @@ namespace DaldaZa.Models
         public string Cod_Rol { get; set; }
 
         public int CodigoEmpleado { get; set; }
-        /// <summary>
-        /// ManyToOne is placed on a string property, not on a navigation property.
-        /// </summary>
-        [ManyToOne]
+
         public string AccessToken { get; set; }
 
         public string TokenType { get; set; }
